@@ -12,6 +12,7 @@ using UnityEngine.UI;
 /// </summary>
 public class CarController : MonoBehaviour
 {
+    public static CarController instance;
     public Transform pointCenter;
 
     public static bool isUpMove;
@@ -44,6 +45,7 @@ public class CarController : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
+        instance = this;
         AudioController.SetSoundsVolume(1f);
         curDistance = 0;
         isCrash = false;
@@ -221,6 +223,13 @@ public class CarController : MonoBehaviour
             CounterStar.counterStar += 1;
             coll.gameObject.SetActive(false);
         }
+    }
+
+    public void Break()
+    {
+        AudioController.PlaySound("Tormoza", StreamGroup.FX, 1, false);
+        StartCoroutine(Speed());
+        speed = defaultSpeed * 0.5f;
     }
 
     IEnumerator Holdback()

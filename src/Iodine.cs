@@ -1,5 +1,4 @@
 using DG.Tweening;
-using Manager;
 using UnityEngine;
 using UnityEngine.UI;
 using OBTAVEL;

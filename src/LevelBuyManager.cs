@@ -1,5 +1,3 @@
-using GoogleMobileAds.Api;
-using Manager;
 using UnityEngine;
 using UnityEngine.UI;
 using OBTAVEL;

@@ -83,7 +83,6 @@ public class Lift : MonoBehaviour
         // The ride lasts 1+1+1+1+0.5+2 = 6.5 seconds before the doors open.
         yield return new WaitForSeconds(2f);
 
-        SceneLoader.SwitchToScene(Scenes.Reception, SceneLoader.TransitionMethod.Default);
         FadeImage.DOFade(1f, 0.5f);
         AudioController.StopSound("Lift1");
         AudioController.PlaySound("LiftOpen");

@@ -67,6 +67,6 @@ public class Pause : MonoBehaviour
     //Button
     public void BtnBreak()
     {
-        PeppasController.instance.Break();
+        CarController.instance.Break();
     }
 }

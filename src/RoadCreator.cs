@@ -66,6 +66,8 @@ public class RoadCreator : MonoBehaviour {
 				listRoad [i].GetComponent<ItemsCreator> ().Hide ();
 				listRoad [i].GetComponent<ItemsCreator> ().Create ();
 				listRoad [i].GetComponent<ItemsCreator> ().ListCreate ();
+				listRoad [i].GetComponent<BonusTime> ().Create ();
+				listRoad [i].GetComponent<StarCreater> ().Create ();
 			}
 		}
 	}

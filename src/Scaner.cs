@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
+using OBTAVEL;
 using OBTAVEL.Localization;
 using OBTAVEL_Tutorials;
 

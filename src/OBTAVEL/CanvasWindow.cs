@@ -110,7 +110,7 @@ namespace OBTAVEL
 			public event Action<ChangeToggle, bool> OnChangeEvent;
 		}
 
-		public static Toggle AddToggle(RectTransform parent, string label, bool isOn, Action<ChangeToggle, bool> onChange)
+		public static Toggle AddToggle(RectTransform parent, string label, bool isOn, Action<ChangeToggle, bool> onChange = null)
 		{
 			RectTransform tran;
 			GameObject obj = AddObject("Toggle", parent, out tran);

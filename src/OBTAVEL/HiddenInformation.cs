@@ -1,5 +1,4 @@
 using System.Text;
-using NotificationModel;
 using OBTAVEL;
 using OBTAVEL.ADS;
 using OBTAVEL.PopularNotify;

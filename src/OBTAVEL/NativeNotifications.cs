@@ -26,7 +26,7 @@ namespace OBTAVEL
         [AwakeStatic]
         public static void StaticAwake()
         {
-            AwakeStatic.Done(typeof(NativeNotifications));
+            AwakeStaticAttribute.Done(typeof(NativeNotifications));
 
             // Deferred to the next frame, so the restore does not run during Awake.
             NextFrameCall.Add(RestorePausedNotifications);

@@ -19,7 +19,7 @@ namespace OBTAVEL.Localization
         /// </summary>
         public LoadableLangText(string path, TextFormat formatFile, LoadResult onDone, Languages.Language target_lang = Languages.Language.None) : base(path)
         {
-            if(target_lang != Languages.Language.None && format != TextFormat.Obsolete)
+            if(target_lang != Languages.Language.None && formatFile != TextFormat.Obsolete)
                 path += target_lang.ToString();
             
             // Paths not starting with "http" are Resources paths, which take no extension, so only

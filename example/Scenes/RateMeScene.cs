@@ -1,0 +1,44 @@
+// The RateMeScene scene: the "rate us" dialogue that RateMeOffer shows on leaving the road game,
+// with a rate button (OpenURL to the store page) and one going on to the Cabinet.
+using OBTAVEL;
+using OBTAVEL.Localization;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Example.Scenes
+{
+	public static class RateMeSetup
+	{
+		public const string Name = "RateMeScene";
+
+		public static void Build()
+		{
+			var camera = new GameObject("Main Camera") { tag = "MainCamera" };
+			camera.AddComponent<Camera>().orthographicSize = 5;
+			camera.transform.position = new Vector3(0, 0, -10);
+			new GameObject("EventSystem").AddComponent<EventSystem>();
+
+			var canvas = new GameObject("Canvas", typeof(RectTransform));
+			canvas.AddComponent<Canvas>();
+			canvas.AddComponent<GraphicRaycaster>();
+			var rate = Button("RateButton", canvas.transform, -250);
+			rate.AddComponent<OpenURL>().URL = "market://details?id=com.example.hospital";
+			var label = new GameObject("RateLabel", typeof(RectTransform));
+			label.transform.SetParent(rate.transform, false);
+			label.AddComponent<LanguageText>().alias = LanguageText.AliasNames.rate_btn;
+			Button("ContinueButton", canvas.transform, 250).AddComponent<GoToSceneButton>().target = OBTAVEL.Scenes.Cabinet;
+		}
+
+		static GameObject Button(string name, Transform parent, float x)
+		{
+			var rt = new GameObject(name, typeof(RectTransform)).GetComponent<RectTransform>();
+			rt.SetParent(parent, false);
+			rt.sizeDelta = new Vector2(300, 150);
+			rt.anchoredPosition = new Vector2(x, -200);
+			rt.gameObject.AddComponent<Image>().sprite = Host.BlankSprite(3, 1.5f);
+			rt.gameObject.AddComponent<ButtonClickSound>();
+			return rt.gameObject;
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace OBTAVEL
+{
+    public interface IExternalLinkBuilder
+    {
+        void CreateLink();
+
+        void DestroyLink();
+    }
+}

@@ -1,0 +1,7 @@
+namespace OBTAVEL
+{
+    public interface IExternalLinkView
+    {
+        void Show(bool param);
+    }
+}

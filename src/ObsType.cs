@@ -1,0 +1,5 @@
+public enum ObsType
+{
+    Crutch,
+    Walking
+}

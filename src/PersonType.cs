@@ -1,0 +1,9 @@
+public enum PersonType
+{
+    Dog,
+    Puma,
+    Puma2,
+    Pig,
+    Racoon,
+    Cat
+}

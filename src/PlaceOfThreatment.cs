@@ -1,0 +1,5 @@
+public enum PlaceOfThreatment
+{
+    AmbulanceCar,
+    Hispital
+}

@@ -1,0 +1,6 @@
+public enum ThreatmentState
+{
+    Start,
+    InProgress,
+    Done
+}

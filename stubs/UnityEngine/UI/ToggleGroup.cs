@@ -1,0 +1,37 @@
+// Stands in for Unity's UI ToggleGroup (UnityEngine.UI): of its registered toggles at most one
+// is on; unless allowSwitchOff, one always is (the first, when none is on at Start).
+using System.Collections.Generic;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+	public class ToggleGroup : UIBehaviour
+	{
+		public bool allowSwitchOff = false;
+
+		readonly List<Toggle> toggles = new List<Toggle>();
+
+		protected virtual void Start()
+		{
+			if (!allowSwitchOff && !AnyTogglesOn() && toggles.Count != 0)
+				toggles[0].isOn = true;
+		}
+
+		internal void RegisterToggle(Toggle toggle)
+		{
+			if (!toggles.Contains(toggle))
+				toggles.Add(toggle);
+		}
+
+		internal void UnregisterToggle(Toggle toggle) { toggles.Remove(toggle); }
+
+		internal void NotifyToggleOn(Toggle toggle)
+		{
+			foreach (Toggle t in toggles.ToArray())
+				if (t != toggle)
+					t.isOn = false;
+		}
+
+		public bool AnyTogglesOn() { return toggles.Exists(t => t.isOn); }
+	}
+}

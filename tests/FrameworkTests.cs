@@ -1,0 +1,303 @@
+// The OBTAVEL framework's rules: offers, scene switching, pause, keys, external links, languages,
+// text tables and application events.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using OBTAVEL;
+using OBTAVEL.Localization;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class FrameworkTests
+{
+    const float Frame = 1f / 60f;
+
+    static void Start(int seed = 1)
+    {
+        Host.Reset(Path.Combine(Path.GetTempPath(), "fw-" + Guid.NewGuid().ToString("N")));
+        UnityEngine.Random.InitState(seed);
+        OffersManager.RemoveOffer<TestOffer>();
+        Host.Startup(typeof(OffersManager).Assembly);
+    }
+
+    static void Run(float seconds)
+    {
+        for (float t = 0; t < seconds; t += Frame)
+            Host.Step(Frame);
+    }
+
+    class TestOffer : ISceneOffer
+    {
+        public static List<int> tried = new List<int>();
+        readonly int order;
+        readonly bool empty;
+        readonly OfferReply reply;
+
+        public TestOffer(int priority, OfferReply reply, bool empty = false)
+        {
+            order = priority;
+            this.reply = reply;
+            this.empty = empty;
+        }
+
+        public int priority { get { return order; } }
+        public bool IsEmpty() { return empty; }
+        public Scenes OfferScene() { return Scenes.None; }
+
+        public OfferReply TryShow(Scenes current_scene, Scenes target_scene)
+        {
+            tried.Add(order);
+            return reply;
+        }
+    }
+
+    [Fact]
+    public void OffersAreTriedByPriorityAndAnEmptyOneIsDropped()
+    {
+        Start();
+        TestOffer.tried.Clear();
+        OffersManager.AddOffer(new TestOffer(1000, OfferReply.Skipped));
+        OffersManager.AddOffer(new TestOffer(3000, OfferReply.ShownNoAds, true));
+        OffersManager.AddOffer(new TestOffer(500, OfferReply.ShownNoAds));
+        OffersManager.AddOffer(new TestOffer(2000, OfferReply.Skipped));
+        OffersManager.AddOffer(new TestOffer(100, OfferReply.Skipped));
+        try
+        {
+            var reply = OffersManager.ShowOffers(Scenes.MainMenu, Scenes.Cabinet);
+
+            Assert.Equal(OfferReply.ShownNoAds, reply);
+            Assert.Equal(new[] { 2000, 1000, 500 }, TestOffer.tried);
+            Assert.Equal(Scenes.Cabinet, OffersManager.suspendedScene);
+        }
+        finally
+        {
+            OffersManager.RemoveOffer<TestOffer>();
+        }
+        Assert.Equal(OfferReply.Skipped, OffersManager.ShowOffers(Scenes.None, Scenes.Cabinet));
+        Assert.Equal(Scenes.None, OffersManager.suspendedScene);
+    }
+
+    [Fact]
+    public void AnEmptyOfferLeavesTheListForGood()
+    {
+        Start();
+        TestOffer.tried.Clear();
+        OffersManager.AddOffer(new TestOffer(3000, OfferReply.ShownNoAds, true));
+        OffersManager.ShowOffers(Scenes.MainMenu, Scenes.Cabinet);
+        Assert.Null(OffersManager.Find<TestOffer>());
+        Assert.Empty(TestOffer.tried);
+    }
+
+    [Fact]
+    public void SwitchReachesTheSceneWithProgressUnlessAnOfferDivertsIt()
+    {
+        Start();
+        int built = 0;
+        Host.RegisterScene("HomeADSBox", () => built++);
+        var progress = new List<float>();
+        Action<float> onProgress = progress.Add;
+        SceneLoader.OnLoadProgressChange += onProgress;
+        var diverting = new TestOffer(5000, OfferReply.ShownNoAds);
+        try
+        {
+            OffersManager.AddOffer(diverting);
+            SceneLoader.SwitchToScene(Scenes.HomeADSBox, SceneLoader.TransitionMethod.Default);
+            Run(1f);
+            Assert.Equal(0, built);
+            Assert.False(SceneLoader.IsSceneActive("HomeADSBox"));
+            Assert.Equal(Scenes.HomeADSBox, OffersManager.suspendedScene);
+            Assert.Empty(progress);
+
+            OffersManager.RemoveOffer(diverting);
+            SceneLoader.SwitchToScene(Scenes.HomeADSBox);
+            Run(2f);
+        }
+        finally
+        {
+            OffersManager.RemoveOffer<TestOffer>();
+            SceneLoader.OnLoadProgressChange -= onProgress;
+        }
+        Assert.Equal(1, built);
+        Assert.Equal("HomeADSBox", SceneManager.GetActiveScene().name);
+        Assert.Contains("[scene] HomeADSBox", Host.Output);
+        Assert.Equal(0f, progress.First());
+        Assert.Equal(1f, progress.Last());
+        Assert.Contains(progress, p => p > 0f && p < 1f);
+        for (int i = 1; i < progress.Count; i++)
+            Assert.True(progress[i] >= progress[i - 1]);
+    }
+
+    [Fact]
+    public void PauseStopsScaledTimeAndTheSoundsThatDoNotIgnoreIt()
+    {
+        Start();
+        var told = new List<bool>();
+        Action<bool> onPause = told.Add;
+        PauseManager.OnPause += onPause;
+        try
+        {
+            AudioController.PlaySound("Kardiomonitor", StreamGroup.FX, 1f, true);
+            AudioController.Play("hp-1").IgnorePause().Start();
+            Run(0.2f);
+            float time = Time.time;
+
+            PauseManager.SetPause(true);
+            Run(0.5f);
+            Assert.True(PauseManager.IsPaused());
+            Assert.Equal(time, Time.time);
+            Assert.False(AudioController.IsSoundPlaying("Kardiomonitor"));
+            Assert.True(AudioController.IsSoundPlaying("hp-1"));
+
+            PauseManager.TogglePause();
+            Run(0.5f);
+            Assert.False(PauseManager.IsPaused());
+            Assert.True(Time.time > time);
+            Assert.True(AudioController.IsSoundPlaying("Kardiomonitor"));
+            Assert.Equal(new[] { true, false }, told);
+        }
+        finally
+        {
+            PauseManager.OnPause -= onPause;
+        }
+        Assert.Single(Host.Output, "[sound] play Kardiomonitor");
+    }
+
+    [Fact]
+    public void KeyListenerRaisesARegisteredKey()
+    {
+        Start();
+        var pressed = new List<KeyCode>();
+        Action<KeyCode> onKey = pressed.Add;
+        KeyListener.AddKey(KeyCode.Return, onKey);
+        try
+        {
+            Host.PressKey(KeyCode.Space);
+            Run(0.1f);
+            Assert.Empty(pressed);
+            Host.PressKey(KeyCode.Return);
+            Run(0.1f);
+            Assert.Equal(new[] { KeyCode.Return }, pressed);
+        }
+        finally
+        {
+            KeyListener.OnKeyPressed -= onKey;
+        }
+    }
+
+    class TestLink : IExternalLink
+    {
+        public bool IsStatic { get { return false; } }
+    }
+
+    [Fact]
+    public void ExternalLinksAreVisibleWhileAnyIsRegistered()
+    {
+        Start();
+        var visible = new List<bool>();
+        Action<bool> onVisible = visible.Add;
+        ExternalLinksManager.OnExternalLinksVisible += onVisible;
+        try
+        {
+            TestLink first = new TestLink(), second = new TestLink();
+            ExternalLinksManager.AddLink(first);
+            ExternalLinksManager.AddLink(second);
+            ExternalLinksManager.AddLink(first);
+            Assert.Equal(new[] { true }, visible);
+            ExternalLinksManager.DeleteLink(first);
+            Assert.Equal(new[] { true }, visible);
+            ExternalLinksManager.DeleteLink(second);
+            Assert.Equal(new[] { true, false }, visible);
+        }
+        finally
+        {
+            ExternalLinksManager.OnExternalLinksVisible -= onVisible;
+        }
+    }
+
+    [Fact]
+    public void LanguageSwitchReloadsTheTextAndTellsSubscribers()
+    {
+        Start();
+        Run(0.1f);
+        Assert.Equal(Languages.Language.English, Languages.GetLanguage());
+        Assert.Equal("Play", LocalizationManager.GetString("play_btn"));
+        string french = File.ReadAllText(Path.Combine(Host.ResourcesFolder, "LanguageText", "TextFrench.json"));
+        LocalizationText table;
+        Assert.True(LocalizationText.TryParse(french, TextFormat.json, out table));
+
+        var changed = new List<Languages.Language>();
+        Action<Languages.Language> onChange = changed.Add;
+        Languages.OnLangChange += onChange;
+        try
+        {
+            Languages.SetLanguage(Languages.Language.French);
+        }
+        finally
+        {
+            Languages.OnLangChange -= onChange;
+        }
+        Assert.Equal(new[] { Languages.Language.French }, changed);
+        Assert.Equal(table["play_btn"], LocalizationManager.GetString("play_btn"));
+        Assert.NotEqual("Play", LocalizationManager.GetString("play_btn"));
+        Assert.Equal(Languages.Language.French, LocalizationManager.loaded_text_lang);
+        Assert.Equal(LocalizationText.empty, LocalizationManager.GetString("no_such_key"));
+    }
+
+    [Fact]
+    public void TheThreeTextFormatsFillTheTable()
+    {
+        Start();
+        LocalizationText json, xml, csv;
+        Assert.True(LocalizationText.TryParse("{\"data\":[{\"key\":\"play\",\"text\":\"Play\"}]}", TextFormat.json, out json));
+        Assert.True(LocalizationText.TryParse(
+            "<?xml version=\"1.0\"?><LocalizationText><data><String key=\"play\" text=\"Jouer\" /></data></LocalizationText>",
+            TextFormat.xml, out xml));
+        Assert.True(LocalizationText.TryParse(
+            "Keys,English,Russian\nplay,\"Play, now\",Играть\nexit,Exit,\"Выход, да\"\n",
+            TextFormat.Obsolete, out csv, "Russian"));
+
+        Assert.Equal("Play", json["play"]);
+        Assert.Equal("Jouer", xml["play"]);
+        Assert.Equal("Играть", csv["play"]);
+        Assert.Equal("Выход, да", csv["exit"]);
+        Assert.Equal("####", json["exit"]);
+        Assert.False(LocalizationText.TryParse("Keys,English\nplay,Play\n", TextFormat.Obsolete, out csv, "French"));
+
+        // The loader names the table after its language: LanguageText/Text + Spanish.
+        LocalizationText loaded = null;
+        new LoadableLangText("LanguageText/Text", TextFormat.json, (result, ok, lang) => loaded = ok ? result : null,
+            Languages.Language.Spanish).Load(Scenes.None);
+        Assert.NotNull(loaded);
+        Assert.NotEqual("Play", loaded["play_btn"]);
+    }
+
+    [Fact]
+    public void ApplicationEventsReachTheSubscribersAndTheQuitIsLogged()
+    {
+        Start();
+        var events = new List<string>();
+        Action<bool> onPause = p => events.Add("pause " + p), onFocus = f => events.Add("focus " + f);
+        Action onQuit = () => events.Add("quit " + Host.Output.Contains("[analytics] CloseApplication"));
+        ApplicationEventAgent.OnPause += onPause;
+        ApplicationEventAgent.OnFocus += onFocus;
+        ApplicationEventAgent.OnQuit += onQuit;
+        try
+        {
+            Run(0.1f);
+            Host.SetApplicationPaused(true);
+            Host.SetApplicationPaused(false);
+            Application.Quit();
+            Run(0.1f);
+        }
+        finally
+        {
+            ApplicationEventAgent.OnPause -= onPause;
+            ApplicationEventAgent.OnFocus -= onFocus;
+            ApplicationEventAgent.OnQuit -= onQuit;
+        }
+        Assert.Equal(new[] { "focus False", "pause True", "pause False", "focus True", "quit True" }, events);
+        Assert.True(Host.QuitRequested);
+    }
+}
