@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace Example
 {
@@ -97,8 +98,13 @@ namespace Example
             Host.Step(FrameStep);
         }
 
-        static GameObject FindActive(string name) =>
-            UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+        /// <summary>The active object of that name, or the active control whose label says it.</summary>
+        static GameObject FindActive(string name)
+        {
+            var active = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.activeInHierarchy).ToList();
+            return active.FirstOrDefault(g => g.name == name)
+                ?? active.FirstOrDefault(g => g.GetComponent<Selectable>() != null && g.GetComponentsInChildren<Text>().Any(t => t.text == name));
+        }
 
         /// <summary>Clicks the UI control (Button, Toggle or pointer-click handler) on the active object of that name.</summary>
         public static bool Click(string name)
@@ -117,14 +123,35 @@ namespace Example
         {
             var target = UnityEngine.Object.FindObjectsOfType<Transform>(true).Select(t => t.gameObject).FirstOrDefault(g => g.name == name);
             if (target == null)
-                return name + ": not found";
+                return ShowStatics(name);
             var text = $"{name}: active={target.activeInHierarchy} position={target.transform.position}";
+            if (target.GetComponent<Text>() is Text label)
+                text += $" text=\"{label.text}\"";
+            if (target.GetComponent<Image>() is Image image)
+                text += $" sprite={Describe(image.sprite)} fillAmount={image.fillAmount}";
             foreach (var script in target.GetComponents<MonoBehaviour>().Where(m => m.GetType().Assembly != typeof(Host).Assembly))
             {
                 text += "\n  " + script.GetType().Name + ":";
                 for (var type = script.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
                     foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                         text += $" {field.Name}={Describe(field.GetValue(script))}";
+            }
+            return text;
+        }
+
+        /// <summary>The static fields of the game's type of that name (values no scene object shows).</summary>
+        static string ShowStatics(string name)
+        {
+            var type = typeof(OBTAVEL.OBTAVELSettings).Assembly.GetTypes().FirstOrDefault(t => t.Name == name);
+            if (type == null)
+                return name + ": not found";
+            var text = name + ":";
+            foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral))
+            {
+                var value = field.GetValue(null);
+                text += $" {field.Name}=" + (value is System.Collections.IDictionary map
+                    ? "{" + string.Join(", ", map.Keys.Cast<object>().Select(k => k + ": " + map[k])) + "}"
+                    : Describe(value));
             }
             return text;
         }

@@ -47,11 +47,11 @@ namespace Example
                 case "press": Player.Press(F(w[1]), F(w[2])); break;
                 case "move": Player.Move(F(w[1]), F(w[2]), w.Length > 3 ? F(w[3]) : 0.3f); break;
                 case "release": Player.Release(); break;
-                case "click": if (!Player.Click(w[1])) Console.WriteLine(w[1] + ": no active object of that name"); break;
+                case "click": if (!Player.Click(string.Join(" ", w.Skip(1)))) Console.WriteLine(string.Join(" ", w.Skip(1)) + ": no active object of that name"); break;
                 case "swipe": Player.Swipe(w[1] == "up"); break;
                 case "key": Player.Key(Enum.Parse<KeyCode>(w[1], true)); break;
                 case "scroll": Player.Scroll(F(w[1])); break;
-                case "show": Console.WriteLine(Player.Show(w[1])); break;
+                case "show": Console.WriteLine(Player.Show(string.Join(" ", w.Skip(1)))); break;
                 case "objects":
                     foreach (var t in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null))
                         Console.WriteLine(Tree(t, ""));

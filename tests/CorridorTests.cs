@@ -142,7 +142,7 @@ public class CorridorTests
 		Assert.True(Head > head);
 		Player.Click("PauseButton");
 		Player.Click("MainMenuButton");
-		Player.Wait(0.5f);
+		WaitFor("[scene] MainMenu", 3f);
 		Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
 	}
 

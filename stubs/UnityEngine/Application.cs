@@ -23,6 +23,7 @@ namespace UnityEngine
 		{
 			Engine.Broadcast("OnApplicationQuit");
 			PlayerPrefs.Save();
+			Host.Print("[app] quit");
 			Host.QuitRequested = true;
 		}
 
