@@ -5,7 +5,6 @@ using System.Linq;
 using Example;
 using OBTAVEL;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -37,15 +36,6 @@ public class MenuTests
 			Assert.True(at >= 0, "missing in order: " + line);
 			at++;
 		}
-	}
-
-	// The hidden panel's controls are all named "Button"; the player tells them by their label.
-	static void ClickLabel(string label)
-	{
-		var text = UnityEngine.Object.FindObjectsOfType<Text>().First(t => t.text == label);
-		foreach (var handler in text.transform.parent.GetComponents<MonoBehaviour>().OfType<IPointerClickHandler>().ToList())
-			handler.OnPointerClick(new PointerEventData(EventSystem.current));
-		Host.Step(Player.FrameStep);
 	}
 
 	static void TapHidden(int times)
@@ -178,13 +168,13 @@ public class MenuTests
 		while (!ManagerGoogle.IsInterDelayPassed())
 			Player.Wait(1f);
 		int at = Host.Output.Count;
-		ClickLabel("Show Interstitial");
+		Player.Click("Show Interstitial");
 		Player.Wait(6f);
-		ClickLabel("Show Rewarded");
+		Player.Click("Show Rewarded");
 		Player.Wait(6f);
-		ClickLabel("Show Ad");
-		ClickLabel("Hide Ad");
-		ClickLabel("Test Push");
+		Player.Click("Show Ad");
+		Player.Click("Hide Ad");
+		Player.Click("Test Push");
 		Assert.Equal(new[] { "[ads] interstitial shown", "[ads] rewarded video shown", "[ads] banner shown", "[ads] banner hidden", "[notification] scheduled \"Test Title\"" },
 			Since(at).Where(l => l.Contains(" shown") || l.Contains("hidden") || l.Contains("scheduled")).Select(l => l.Split(" at ")[0].Split(" for ")[0]));
 		Player.Wait(8f);
@@ -196,8 +186,8 @@ public class MenuTests
 	{
 		Start();
 		TapHidden(8);
-		ClickLabel("Show Ad");
-		ClickLabel("Close");
+		Player.Click("Show Ad");
+		Player.Click("Close");
 		Player.Wait(1.5f);
 		int at = Host.Output.Count;
 		Player.Click("MoreGamesButton");
