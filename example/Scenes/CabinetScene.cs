@@ -2,7 +2,6 @@
 // the corridor game and to the road game (Accident), and a button back to the menu.
 using OBTAVEL;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Example.Scenes
@@ -13,14 +12,8 @@ namespace Example.Scenes
 
 		public static void Build()
 		{
-			var camera = new GameObject("Main Camera") { tag = "MainCamera" };
-			camera.AddComponent<Camera>().orthographicSize = 5;
-			camera.transform.position = new Vector3(0, 0, -10);
-			new GameObject("EventSystem").AddComponent<EventSystem>();
-
-			var canvas = new GameObject("Canvas", typeof(RectTransform));
-			canvas.AddComponent<Canvas>();
-			canvas.AddComponent<GraphicRaycaster>();
+			SceneParts.Camera();
+			var canvas = SceneParts.Canvas();
 			canvas.AddComponent<Cabinet>();
 			Door("DoorCorridor", canvas.transform, -500, OBTAVEL.Scenes.Corridor);
 			Door("DoorRoad", canvas.transform, 500, OBTAVEL.Scenes.Accident);

@@ -18,9 +18,7 @@ namespace Example.Scenes
 
 		public static void Build()
 		{
-			var camera = new GameObject("Main Camera") { tag = "MainCamera" };
-			camera.AddComponent<Camera>().orthographicSize = 5;
-			camera.transform.position = new Vector3(0, 0, -20);
+			SceneParts.Camera(-20);
 
 			var corridor = new GameObject("Corridor").AddComponent<Corridor>();
 			new GameObject("InputController").AddComponent<InputController>();

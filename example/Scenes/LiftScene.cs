@@ -13,9 +13,7 @@ namespace Example.Scenes
 
 		public static void Build()
 		{
-			var camera = new GameObject("Main Camera") { tag = "MainCamera" };
-			camera.AddComponent<Camera>().orthographicSize = 5;
-			camera.transform.position = new Vector3(0, 0, -10);
+			var camera = SceneParts.Camera();
 			camera.AddComponent<CameraAspect>();
 
 			var lift = new GameObject("Lift").AddComponent<Lift>();

@@ -5,7 +5,6 @@ using OBTAVEL;
 using OBTAVEL.Localization;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Alias = OBTAVEL.Localization.LanguageText.AliasNames;
 
@@ -17,14 +16,8 @@ namespace Example.Scenes
 
 		public static void Build()
 		{
-			var camera = new GameObject("Main Camera") { tag = "MainCamera" };
-			camera.AddComponent<Camera>().orthographicSize = 5;
-			camera.transform.position = new Vector3(0, 0, -10);
-			new GameObject("EventSystem").AddComponent<EventSystem>();
-
-			var canvas = new GameObject("Canvas", typeof(RectTransform));
-			canvas.AddComponent<Canvas>();
-			canvas.AddComponent<GraphicRaycaster>();
+			SceneParts.Camera();
+			var canvas = SceneParts.Canvas();
 			var root = canvas.GetComponent<RectTransform>();
 			var menu = canvas.AddComponent<MainMenu>();
 			canvas.AddComponent<MenuController>();

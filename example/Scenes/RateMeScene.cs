@@ -3,7 +3,6 @@
 using OBTAVEL;
 using OBTAVEL.Localization;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace Example.Scenes
@@ -14,14 +13,8 @@ namespace Example.Scenes
 
 		public static void Build()
 		{
-			var camera = new GameObject("Main Camera") { tag = "MainCamera" };
-			camera.AddComponent<Camera>().orthographicSize = 5;
-			camera.transform.position = new Vector3(0, 0, -10);
-			new GameObject("EventSystem").AddComponent<EventSystem>();
-
-			var canvas = new GameObject("Canvas", typeof(RectTransform));
-			canvas.AddComponent<Canvas>();
-			canvas.AddComponent<GraphicRaycaster>();
+			SceneParts.Camera();
+			var canvas = SceneParts.Canvas();
 			var rate = Button("RateButton", canvas.transform, -250);
 			rate.AddComponent<OpenURL>().URL = "market://details?id=com.example.hospital";
 			var label = new GameObject("RateLabel", typeof(RectTransform));

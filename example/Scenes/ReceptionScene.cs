@@ -12,9 +12,7 @@ namespace Example.Scenes
 
 		public static void Build()
 		{
-			var camera = new GameObject("Main Camera") { tag = "MainCamera" };
-			camera.AddComponent<Camera>().orthographicSize = 5;
-			camera.transform.position = new Vector3(0, 0, -10);
+			SceneParts.Camera();
 
 			var reception = new GameObject("Reception").AddComponent<ReceptionController>();
 			var lift = Make("Lift", null, -6.5f, 1f);
