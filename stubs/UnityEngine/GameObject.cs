@@ -9,7 +9,7 @@ namespace UnityEngine
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal Transform tf;
-		internal bool keepOnLoad, dying, asset;
+		internal bool keepOnLoad, dying;
 		bool active = true;
 
 		public string tag = "Untagged";
@@ -35,7 +35,7 @@ namespace UnityEngine
 		public GameObject gameObject => this;
 		public Transform transform => tf;
 		public bool activeSelf => active;
-		public bool activeInHierarchy => active && !destroyed && !dying && (tf.parent == null ? !asset : tf.parent.gameObject.activeInHierarchy);
+		public bool activeInHierarchy => active && !destroyed && !dying && (tf.parent == null || tf.parent.gameObject.activeInHierarchy);
 
 		public void SetActive(bool value)
 		{

@@ -1,5 +1,5 @@
-// Stands in for Unity's engine: Resources (files under Host.ResourcesFolder and prefabs the host
-// registers), TextAsset and ScriptableObject.
+// Stands in for Unity's engine: Resources (files under Host.ResourcesFolder), TextAsset and
+// ScriptableObject.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,16 +29,14 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		internal static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 		static readonly Dictionary<(string, Type), Object> cache = new Dictionary<(string, Type), Object>();
 		static readonly string[] TextExtensions = { ".txt", ".json", ".xml", ".csv", ".bytes" };
 
-		internal static void Reset() { prefabs.Clear(); cache.Clear(); }
+		internal static void Reset() { cache.Clear(); }
 
 		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 		public static Object Load(string path, Type type)
 		{
-			if (type.IsAssignableFrom(typeof(GameObject)) && prefabs.TryGetValue(path, out GameObject prefab)) return prefab;
 			string dir = Path.Combine(Host.ResourcesFolder, Path.GetDirectoryName(path) ?? "");
 			if (!Directory.Exists(dir)) return null;
 			string stem = Path.GetFileName(path);
