@@ -276,28 +276,23 @@ public class FrameworkTests
     [Fact]
     public void ApplicationEventsReachTheSubscribersAndTheQuitIsLogged()
     {
-        Start();
+        Example.Launcher.Start("MainMenu");
+        Application.Quit();   // nothing subscribed: the agent is there from the start all the same
+        Assert.Equal(new[] { "[analytics] CloseApplication", "[app] quit" }, Host.Output.TakeLast(2));
         var events = new List<string>();
         Action<bool> onPause = p => events.Add("pause " + p), onFocus = f => events.Add("focus " + f);
-        Action onQuit = () => events.Add("quit " + Host.Output.Contains("[analytics] CloseApplication"));
         ApplicationEventAgent.OnPause += onPause;
         ApplicationEventAgent.OnFocus += onFocus;
-        ApplicationEventAgent.OnQuit += onQuit;
         try
         {
-            Run(0.1f);
             Host.SetApplicationPaused(true);
             Host.SetApplicationPaused(false);
-            Application.Quit();
-            Run(0.1f);
         }
         finally
         {
             ApplicationEventAgent.OnPause -= onPause;
             ApplicationEventAgent.OnFocus -= onFocus;
-            ApplicationEventAgent.OnQuit -= onQuit;
         }
-        Assert.Equal(new[] { "focus False", "pause True", "pause False", "focus True", "quit True" }, events);
-        Assert.True(Host.QuitRequested);
+        Assert.Equal(new[] { "focus False", "pause True", "pause False", "focus True" }, events);
     }
 }

@@ -46,6 +46,7 @@ namespace OBTAVEL
             container = new GameObject("ServiceContainer");
             Object.DontDestroyOnLoad(container);
             runner = container.AddComponent<Runner>();
+            container.AddComponent<ApplicationEventAgent>();
 
             GameObject canvas_obj = new GameObject("ServiceCanvas");
             canvas_tran = canvas_obj.AddComponent<RectTransform>();
