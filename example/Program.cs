@@ -14,7 +14,8 @@ namespace Example
         {
             bool debug = args.Contains("--debug");
             string scene = args.FirstOrDefault(a => !a.StartsWith("--"));
-            Launcher.Start(scene, debug);
+            // The game's data stays from run to run, as on a device.
+            Launcher.Start(scene, debug, System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "hospital"));
             string line;
             while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
             {
@@ -47,7 +48,7 @@ namespace Example
                 case "press": Player.Press(F(w[1]), F(w[2])); break;
                 case "move": Player.Move(F(w[1]), F(w[2]), w.Length > 3 ? F(w[3]) : 0.3f); break;
                 case "release": Player.Release(); break;
-                case "click": if (!Player.Click(string.Join(" ", w.Skip(1)))) Console.WriteLine(string.Join(" ", w.Skip(1)) + ": no active object of that name"); break;
+                case "click": if (!Player.Click(string.Join(" ", w.Skip(1)))) Console.WriteLine(string.Join(" ", w.Skip(1)) + ": no active object of that name on the screen"); break;
                 case "swipe": Player.Swipe(w[1] == "up"); break;
                 case "key": Player.Key(Enum.Parse<KeyCode>(w[1], true)); break;
                 case "scroll": Player.Scroll(F(w[1])); break;
