@@ -1,5 +1,6 @@
 // The Accident scene (issue 11): the ambulance drive — lanes, road items, the flat tyre and the pump,
-// bonuses, the dial, win and lose, the pause menu and the brake, played as the example plays them.
+// bonuses, the dial, win and lose, the pause menu and the brake, the rate-me offer after the third game,
+// played as the example plays them.
 using System.Linq;
 using Example;
 using UnityEngine;
@@ -170,6 +171,37 @@ public class AccidentTests
 		WaitFor("[scene] Accident", 5f);
 		Player.Wait(0.5f);
 		Assert.InRange(Car.position.x, 0f, 3f);
+	}
+
+	[Fact]
+	public void TheThirdGameEndOffersTheRatingAndContinueGoesOnToTheNextLevel()
+	{
+		Start(0);
+		for (int game = 0; game < 2; game++)
+		{
+			Player.Click("BtnPause");
+			Player.Click("BtnMainMenu");
+			WaitFor("[scene] MainMenu", 5f);
+			Assert.DoesNotContain("[scene] RateMeScene", Host.Output);
+			Player.Click("Play");
+			WaitFor("[scene] Cabinet", 5f);
+			Host.Output.Clear();
+			Player.Click("DoorRoad");
+			WaitFor("[scene] Accident", 5f);
+			Player.Wait(0.5f);
+		}
+		for (int i = 0; i < 100 && !RoadCreator.isWin; i++)
+		{
+			Player.Wait(1f);
+			if (CarController.isCrash) { Player.Wait(1f); TapPump(4); }
+		}
+		Player.Wait(0.5f);
+		Host.Output.Clear();
+		Player.Click("BtnNextLevel");
+		WaitFor("[scene] RateMeScene", 5f);
+		Host.Output.Clear();
+		Player.Click("ContinueButton");
+		WaitFor("[scene] Accident", 5f);
 	}
 
 	[Fact]

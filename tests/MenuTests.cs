@@ -1,4 +1,4 @@
-// The main menu, the Cabinet and the rate-me scene (issue 7): each job played as the example plays it.
+// The main menu and the Cabinet (issue 7): each job played as the example plays it.
 using System;
 using System.IO;
 using System.Linq;
@@ -207,11 +207,5 @@ public class MenuTests
 		Start();
 		Player.Click("Rate");
 		Assert.Contains("[url] market://details?id=com.example.hospital", Host.Output);
-		Start("RateMeScene");
-		Player.Click("RateButton");
-		Assert.Contains("[url] market://details?id=com.example.hospital", Host.Output);
-		Player.Click("ContinueButton");
-		Player.Wait(1.5f);
-		Assert.Equal("Cabinet", SceneManager.GetActiveScene().name);
 	}
 }

@@ -1,7 +1,9 @@
 // The RateMeScene scene: the "rate us" dialogue that RateMeOffer shows on leaving the road game,
-// with a rate button (OpenURL to the store page) and one going on to the Cabinet.
+// with a rate button (OpenURL to the store page) and one going on to the scene the offer held back
+// (the Cabinet when none).
 using OBTAVEL;
 using OBTAVEL.Localization;
+using RateMePlugin;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -20,7 +22,7 @@ namespace Example.Scenes
 			var label = new GameObject("RateLabel", typeof(RectTransform));
 			label.transform.SetParent(rate.transform, false);
 			label.AddComponent<LanguageText>().alias = LanguageText.AliasNames.rate_btn;
-			Button("ContinueButton", canvas.transform, 250).AddComponent<GoToSceneButton>().target = OBTAVEL.Scenes.Cabinet;
+			Button("ContinueButton", canvas.transform, 250).AddComponent<RateMeContinueButton>().target = OBTAVEL.Scenes.Cabinet;
 		}
 
 		static GameObject Button(string name, Transform parent, float x)

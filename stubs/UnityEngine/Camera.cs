@@ -1,4 +1,5 @@
-// Stands in for Unity's engine: Camera (orthographic, looking down +z) and Screen (size set by the host).
+// Stands in for Unity's engine: Camera (orthographic, looking down +z) and Screen (size set by the host;
+// the device's sleep setting printed as "[screen] sleep: ...").
 using System.Linq;
 
 namespace UnityEngine
@@ -32,7 +33,12 @@ namespace UnityEngine
 	{
 		public static int width { get; internal set; } = 1920;
 		public static int height { get; internal set; } = 1080;
-		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+		static int sleep = SleepTimeout.SystemSetting;
+		public static int sleepTimeout
+		{
+			get => sleep;
+			set { sleep = value; Host.Print("[screen] sleep: " + (value == SleepTimeout.NeverSleep ? "never" : "system setting")); }
+		}
 		public static float dpi => 320;
 	}
 
