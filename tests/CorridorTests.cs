@@ -169,9 +169,16 @@ public class CorridorTests
 		Player.Wait(1f);
 		Player.Click("BuyLevelButton");
 		Player.Wait(1.2f);
-		float head = Head;
-		BillingManager.StoreReportsPaid(new ProductProperties(Products.SKU_ADMOB, "sku_admob", ProductType.NonConsumable));
+		Player.Click("BtnBuy");   // the store answers unpaid: nothing changes
 		Player.Wait(1.2f);
+		Assert.Contains("[billing] purchase admob: not paid", Host.Output);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Equal(new Vector3(0.55f, 0.55f, 0.55f), Find("PanelBuy").transform.localScale);
+		float head = Head;
+		int at = Host.Output.Count;
+		BillingManager.StoreReportsPaid(new ProductProperties(Products.SKU_ADMOB, "admob", ProductType.NonConsumable));
+		Player.Wait(1.2f);
+		Assert.Contains("[sound] play Shagi 1", Host.Output.Skip(at));
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(Vector3.zero, Find("PanelBuy").transform.localScale);
 		Assert.True(Find("PauseButton").activeSelf);

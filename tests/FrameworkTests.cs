@@ -147,7 +147,8 @@ public class FrameworkTests
             Run(0.5f);
             Assert.True(PauseManager.IsPaused());
             Assert.Equal(time, Time.time);
-            Assert.False(AudioController.IsSoundPlaying("Kardiomonitor"));
+            Assert.False(UnityEngine.Object.FindObjectsOfType<AudioSource>().First(s => s.clip != null && s.clip.name == "Kardiomonitor").isPlaying);
+            Assert.True(AudioController.IsSoundPlaying("Kardiomonitor"));   // paused, still in progress
             Assert.True(AudioController.IsSoundPlaying("hp-1"));
 
             PauseManager.TogglePause();

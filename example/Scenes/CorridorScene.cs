@@ -2,6 +2,7 @@
 // Corridor, PeppasControllerCorridor, the patients and props, the doors, the lift and the HUD.
 // World: orthographic camera of size 5 at (0, 0, -20); the floor's three lanes below the wall's doors.
 using System.Collections.Generic;
+using OBTAVEL.IAP;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
@@ -103,7 +104,8 @@ namespace Example.Scenes
 			ui.ResumeButton = Button("ResumeButton", canvas, 470, 0, ui.BtnResume).GetComponent<RectTransform>();
 			ui.MainMenuButton = Button("MainMenuButton", canvas, -470, 0, ui.BtnMainMenu).GetComponent<RectTransform>();
 
-			// The purchase panel: opened from its button, closed by its exit (to the Lift) or a purchase.
+			// The purchase panel: opened from its button, closed by its exit (to the Lift) or a purchase; its
+			// store button asks for the ad-free product.
 			var buy = Button("BuyLevelButton", canvas, 120, -120, menu.PanelByShow);
 			buy.GetComponent<RectTransform>().anchorMin = buy.GetComponent<RectTransform>().anchorMax = new Vector2(0, 1);
 			menu.Fader = Ui("BuyFader", canvas, 0, 0, 1920, 1080);
@@ -111,6 +113,10 @@ namespace Example.Scenes
 			menu.panelBuy = Ui("PanelBuy", canvas, 0, 0, 1200, 800).GetComponent<RectTransform>();
 			menu.panelBuy.localScale = Vector3.zero;
 			Button("BtnExit", menu.panelBuy.gameObject, 520, 320, menu.BtnExit);
+			var store = Ui("BtnBuy", menu.panelBuy.gameObject, 0, -250, 400, 160);
+			store.AddComponent<Image>();
+			store.AddComponent<Button>();
+			store.AddComponent<PurchaseButton>().product = System.Array.Find(OBTAVEL.OBTAVELSettings.settings.products_SKU, p => p.product == Products.SKU_ADMOB);
 			menu.ObjectsToHide = new List<GameObject> { ui.PauseButton.gameObject, buy };
 
 			corridor.ProgressBar = bar;
@@ -158,7 +164,7 @@ namespace Example.Scenes
 			detector.AddComponent<MainBodyDetector>();
 			var under = Make("UnderCheck", go.transform, 0, 0);
 			Body(under);
-			Box(under, 0.4f, 0.2f, 0.1f);
+			Box(under, 0.4f, 0.2f, 0f);
 			under.AddComponent<UnderCheck>();
 			go.SetActive(false);
 		}

@@ -211,7 +211,7 @@ namespace OBTAVEL
         public static bool IsSoundPlaying(string name)
         {
             bool playing = false;
-            ForEachStream(name, stream => playing |= stream.source.isPlaying);
+            ForEachStream(name, stream => playing |= stream.source.isPlaying || stream.paused);
             return playing;
         }
 

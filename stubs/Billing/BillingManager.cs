@@ -1,7 +1,8 @@
-// Stand-in for the app store's billing (OBTAVEL.IAP): the store answers unpaid, so no purchase succeeds on
-// its own; only the host (a test) raises a success.
+// Stand-in for the app store's billing (OBTAVEL.IAP) and its buy button: the store answers unpaid, so no
+// purchase succeeds on its own; only the host (a test) raises a success.
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace OBTAVEL.IAP
 {
@@ -29,11 +30,23 @@ namespace OBTAVEL.IAP
 	{
 		public static event Action<ProductProperties> OnPurchaseSucceded;
 
+		/// <summary>Asks the store to buy the product: it answers unpaid and raises nothing.</summary>
+		public static void Purchase(ProductProperties product) => Host.Print("[billing] purchase " + product.sku + ": not paid");
+
 		/// <summary>Host side (tests): the store reports the product as paid.</summary>
 		public static void StoreReportsPaid(ProductProperties product)
 		{
 			Host.Print("[billing] purchase succeeded: " + product.sku);
 			OnPurchaseSucceded?.Invoke(product);
 		}
+	}
+
+	/// <summary>The store's buy button: asks the store for its product when clicked.</summary>
+	[RequireComponent(typeof(Button))]
+	public class PurchaseButton : MonoBehaviour
+	{
+		public ProductProperties product;
+
+		void Awake() => GetComponent<Button>().onClick.AddListener(() => BillingManager.Purchase(product));
 	}
 }
