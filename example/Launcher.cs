@@ -31,6 +31,8 @@ namespace Example
             }
             Host.Startup(typeof(OBTAVELSettings).Assembly);
             SceneManager.LoadScene(scene ?? OBTAVELSettings.settings.first_scene.ToString());
+            // The frame that loads the scene, then its first frame (Start, Update) before any input, as in Unity.
+            Host.Step(Player.FrameStep);
             Host.Step(Player.FrameStep);
         }
     }

@@ -98,12 +98,25 @@ namespace Example
             Host.Step(FrameStep);
         }
 
-        /// <summary>The active object of that name, or the active control whose label says it.</summary>
+        /// <summary>The active object of that name, or the active control whose label says it; only what a tap could reach.</summary>
         static GameObject FindActive(string name)
         {
-            var active = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.activeInHierarchy).ToList();
+            var active = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(g => g.activeInHierarchy && Reachable(g.transform)).ToList();
             return active.FirstOrDefault(g => g.name == name)
                 ?? active.FirstOrDefault(g => g.GetComponent<Selectable>() != null && g.GetComponentsInChildren<Text>().Any(t => t.text == name));
+        }
+
+        /// <summary>Not scaled to zero and, for a UI rect (screen pixels), not wholly off the screen.</summary>
+        static bool Reachable(Transform t)
+        {
+            Vector3 scale = t.lossyScale, p = t.position;
+            if (scale.x == 0 || scale.y == 0)
+                return false;
+            if (!(t is RectTransform rt))
+                return true;
+            Rect r = rt.rect;
+            float x1 = p.x + r.x * scale.x, x2 = p.x + (r.x + r.width) * scale.x, y1 = p.y + r.y * scale.y, y2 = p.y + (r.y + r.height) * scale.y;
+            return Math.Max(x1, x2) > 0 && Math.Min(x1, x2) < UnityEngine.Screen.width && Math.Max(y1, y2) > 0 && Math.Min(y1, y2) < UnityEngine.Screen.height;
         }
 
         /// <summary>Clicks the UI control (Button, Toggle or pointer-click handler) on the active object of that name.</summary>
@@ -113,7 +126,10 @@ namespace Example
             if (target == null)
                 return false;
             foreach (var handler in target.GetComponents<MonoBehaviour>().OfType<IPointerClickHandler>().ToList())
-                handler.OnPointerClick(new PointerEventData(EventSystem.current));
+            {
+                try { handler.OnPointerClick(new PointerEventData(EventSystem.current)); }
+                catch (Exception e) { Host.Report(e); }
+            }
             Host.Step(FrameStep);
             return true;
         }
@@ -124,7 +140,9 @@ namespace Example
             var target = UnityEngine.Object.FindObjectsOfType<Transform>(true).Select(t => t.gameObject).FirstOrDefault(g => g.name == name);
             if (target == null)
                 return ShowStatics(name);
-            var text = $"{name}: active={target.activeInHierarchy} position={target.transform.position}";
+            var text = $"{name}: active={target.activeInHierarchy} position={target.transform.position} rotation={target.transform.rotation.eulerAngles.z}";
+            if (target.GetComponent<Camera>() is Camera camera)
+                text += $" orthographicSize={camera.orthographicSize}";
             if (target.GetComponent<Text>() is Text label)
                 text += $" text=\"{label.text}\"";
             if (target.GetComponent<Image>() is Image image)

@@ -162,14 +162,15 @@ namespace Example.Scenes
             btnPause.anchorMin = btnPause.anchorMax = btnPause.pivot = new Vector2(1, 1);
             var pause = canvas.AddComponent<Pause>();
             var btnBreak = Btn("BtnBreak", hud, -60, 0, pause.BtnBreak);
-            btnBreak.anchorMin = btnBreak.anchorMax = btnBreak.pivot = new Vector2(1, 0.5f);
+            btnBreak.anchorMin = btnBreak.anchorMax = new Vector2(1, 0.5f);   // centred: at x 60 it is just off the screen
+            btnPause.GetComponent<Button>().onClick.AddListener(pause.BtnPause);
             var btnUp = Btn("BtnUp", hud, 100, 200, buttons.BtnUpMove);
             btnUp.anchorMin = btnUp.anchorMax = new Vector2(0, 0);
             var btnDown = Btn("BtnDown", hud, 100, 60, buttons.BtnDownMove);
             btnDown.anchorMin = btnDown.anchorMax = new Vector2(0, 0);
 
             var panelPause = Ui("PanelPause", hud, 0, 600, 700, 400);
-            Btn("BtnResume", panelPause, -200, 0, buttons.BtnResume);
+            Btn("BtnResume", panelPause, -200, 0, buttons.BtnResume).GetComponent<Button>().onClick.AddListener(pause.BtnResume);
             Btn("BtnRestart", panelPause, 0, 0, buttons.BtnRestart);
             Btn("BtnMainMenu", panelPause, 200, 0, buttons.BtnMainMenu);
             var panelWin = Ui("PanelWin", hud, 0, -1080, 900, 600);

@@ -58,8 +58,9 @@ namespace Example.Scenes
 				Label(name + "Label", link, 0, -80, alias);
 			}
 
-			// The language button (current language's icon) slides the panel of language toggles.
-			var langs = Ui("LangPanel", root, -700, -540, 160, 800);
+			// The language button (current language's icon) slides the panel of language toggles up from
+			// its holder below the screen's bottom edge, by one panel height, until they stand on the screen.
+			var langs = Ui("LangPanel", Ui("LangHolder", root, -700, -940, 0, 0), 0, 0, 160, 800);
 			var slider = langs.gameObject.AddComponent<SlidingPanel>();
 			slider.slide_direction = new Vector2(0, 1);
 			var scroll = Ui("Scroll", langs, 0, 0, 160, 800).gameObject.AddComponent<ScrollRect>();
@@ -78,13 +79,13 @@ namespace Example.Scenes
 				flag.name = lang.ToString();
 				icon.lang_array[l] = flag;
 				var toggle = Ui(flag.name, scroll.content, 0, -80 - 150 * l, 120, 120);
+				toggle.anchorMin = toggle.anchorMax = new Vector2(0.5f, 1);   // from the top of the list
 				toggle.gameObject.AddComponent<Image>().sprite = flag;
 				toggle.gameObject.AddComponent<LangToggle>().lang = lang;
 				var t = toggle.GetComponent<Toggle>();
 				t.targetGraphic = toggle.GetComponent<Image>();
 				t.group = scroll.content.GetComponent<ToggleGroup>();
 				Host.SetField(t, "m_IsOn", l == 0);
-				toggle.gameObject.AddComponent<ButtonClickSound>();
 			}
 
 			// The quit menu (Escape): a dark back panel and the panel with OK and Cancel.

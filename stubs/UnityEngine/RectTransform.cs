@@ -9,7 +9,8 @@ namespace UnityEngine
 
 		internal RectTransform() { }
 
-		bool IsRootCanvas => parentTf == null && go != null && go.GetComponent<Canvas>() != null;
+		// A canvas with no UI parent covers the screen, wherever its object hangs (the service canvas).
+		bool IsRootCanvas => !(parentTf is RectTransform) && go != null && go.GetComponent<Canvas>() != null;
 		Rect ParentRect => parentTf is RectTransform p ? p.rect : new Rect(0, 0, 0, 0);
 		Vector2 AnchorPoint
 		{
