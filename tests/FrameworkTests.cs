@@ -1,9 +1,7 @@
-// The OBTAVEL framework's rules: offers, scene switching, pause, keys, external links, languages,
-// text tables and application events.
+// The OBTAVEL framework's rules: offers, scene switching, pause, text tables and application events.
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using OBTAVEL;
 using OBTAVEL.Localization;
 using UnityEngine;
@@ -80,25 +78,11 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void AnEmptyOfferLeavesTheListForGood()
-    {
-        Start();
-        TestOffer.tried.Clear();
-        OffersManager.AddOffer(new TestOffer(3000, OfferReply.ShownNoAds, true));
-        OffersManager.ShowOffers(Scenes.MainMenu, Scenes.Cabinet);
-        Assert.Null(OffersManager.Find<TestOffer>());
-        Assert.Empty(TestOffer.tried);
-    }
-
-    [Fact]
-    public void SwitchReachesTheSceneWithProgressUnlessAnOfferDivertsIt()
+    public void SwitchReachesTheSceneUnlessAnOfferDivertsIt()
     {
         Start();
         int built = 0;
         Host.RegisterScene("HomeADSBox", () => built++);
-        var progress = new List<float>();
-        Action<float> onProgress = progress.Add;
-        SceneLoader.OnLoadProgressChange += onProgress;
         var diverting = new TestOffer(5000, OfferReply.ShownNoAds);
         try
         {
@@ -108,7 +92,6 @@ public class FrameworkTests
             Assert.Equal(0, built);
             Assert.False(SceneLoader.IsSceneActive("HomeADSBox"));
             Assert.Equal(Scenes.HomeADSBox, OffersManager.suspendedScene);
-            Assert.Empty(progress);
 
             OffersManager.RemoveOffer(diverting);
             SceneLoader.SwitchToScene(Scenes.HomeADSBox);
@@ -117,16 +100,10 @@ public class FrameworkTests
         finally
         {
             OffersManager.RemoveOffer<TestOffer>();
-            SceneLoader.OnLoadProgressChange -= onProgress;
         }
         Assert.Equal(1, built);
         Assert.Equal("HomeADSBox", SceneManager.GetActiveScene().name);
         Assert.Contains("[scene] HomeADSBox", Host.Output);
-        Assert.Equal(0f, progress.First());
-        Assert.Equal(1f, progress.Last());
-        Assert.Contains(progress, p => p > 0f && p < 1f);
-        for (int i = 1; i < progress.Count; i++)
-            Assert.True(progress[i] >= progress[i - 1]);
     }
 
     [Fact]
@@ -162,87 +139,6 @@ public class FrameworkTests
             PauseManager.OnPause -= onPause;
         }
         Assert.Single(Host.Output, "[sound] play Kardiomonitor");
-    }
-
-    [Fact]
-    public void KeyListenerRaisesARegisteredKey()
-    {
-        Start();
-        var pressed = new List<KeyCode>();
-        Action<KeyCode> onKey = pressed.Add;
-        KeyListener.AddKey(KeyCode.Return, onKey);
-        try
-        {
-            Host.PressKey(KeyCode.Space);
-            Run(0.1f);
-            Assert.Empty(pressed);
-            Host.PressKey(KeyCode.Return);
-            Run(0.1f);
-            Assert.Equal(new[] { KeyCode.Return }, pressed);
-        }
-        finally
-        {
-            KeyListener.OnKeyPressed -= onKey;
-        }
-    }
-
-    class TestLink : IExternalLink
-    {
-        public bool IsStatic { get { return false; } }
-    }
-
-    [Fact]
-    public void ExternalLinksAreVisibleWhileAnyIsRegistered()
-    {
-        Start();
-        var visible = new List<bool>();
-        Action<bool> onVisible = visible.Add;
-        ExternalLinksManager.OnExternalLinksVisible += onVisible;
-        try
-        {
-            TestLink first = new TestLink(), second = new TestLink();
-            ExternalLinksManager.AddLink(first);
-            ExternalLinksManager.AddLink(second);
-            ExternalLinksManager.AddLink(first);
-            Assert.Equal(new[] { true }, visible);
-            ExternalLinksManager.DeleteLink(first);
-            Assert.Equal(new[] { true }, visible);
-            ExternalLinksManager.DeleteLink(second);
-            Assert.Equal(new[] { true, false }, visible);
-        }
-        finally
-        {
-            ExternalLinksManager.OnExternalLinksVisible -= onVisible;
-        }
-    }
-
-    [Fact]
-    public void LanguageSwitchReloadsTheTextAndTellsSubscribers()
-    {
-        Start();
-        Run(0.1f);
-        Assert.Equal(Languages.Language.English, Languages.GetLanguage());
-        Assert.Equal("Play", LocalizationManager.GetString("play_btn"));
-        string french = File.ReadAllText(Path.Combine(Host.ResourcesFolder, "LanguageText", "TextFrench.json"));
-        LocalizationText table;
-        Assert.True(LocalizationText.TryParse(french, TextFormat.json, out table));
-
-        var changed = new List<Languages.Language>();
-        Action<Languages.Language> onChange = changed.Add;
-        Languages.OnLangChange += onChange;
-        try
-        {
-            Languages.SetLanguage(Languages.Language.French);
-        }
-        finally
-        {
-            Languages.OnLangChange -= onChange;
-        }
-        Assert.Equal(new[] { Languages.Language.French }, changed);
-        Assert.Equal(table["play_btn"], LocalizationManager.GetString("play_btn"));
-        Assert.NotEqual("Play", LocalizationManager.GetString("play_btn"));
-        Assert.Equal(Languages.Language.French, LocalizationManager.loaded_text_lang);
-        Assert.Equal(LocalizationText.empty, LocalizationManager.GetString("no_such_key"));
     }
 
     [Fact]

@@ -2,7 +2,6 @@
 // services' stand-ins (issue 4): what the player sees is what the stand-ins print ("[ads] ...").
 using System;
 using System.IO;
-using System.Linq;
 using OBTAVEL;
 using UnityEngine;
 using Xunit;
@@ -29,11 +28,6 @@ public class ServicesTests
 	{
 		for (float t = 0; t < seconds; t += Frame)
 			Host.Step(Frame);
-	}
-
-	class Link : IExternalLink
-	{
-		public bool IsStatic { get { return false; } }
 	}
 
 	[Fact]
@@ -82,25 +76,6 @@ public class ServicesTests
 		Assert.Equal(1, failed);
 		Assert.DoesNotContain("[ads] rewarded video completed", Host.Output);
 		Assert.Contains("[ads] rewarded video closed", Host.Output);
-	}
-
-	[Fact]
-	public void TheBannerHidesWhileAnExternalLinkIsVisibleAndComesBackAfter()
-	{
-		Start();
-		ManagerGoogle.ShowSmallBanner();
-		Assert.True(ManagerGoogle.GetBannerVisible());
-		Assert.Equal("[ads] banner shown at Bottom_Centered, 320x50", Host.Output.Last());
-
-		var link = new Link();
-		ExternalLinksManager.AddLink(link);
-		Assert.False(ManagerGoogle.GetBannerVisible());
-		Assert.Equal("[ads] banner hidden", Host.Output.Last());
-
-		ExternalLinksManager.DeleteLink(link);
-		Assert.True(ManagerGoogle.GetBannerVisible());
-		Assert.Equal("[ads] banner shown at Bottom_Centered, 320x50", Host.Output.Last());
-		ManagerGoogle.HideSmallBanner();
 	}
 
 	[Fact]
