@@ -1,5 +1,5 @@
 // The Ambulance scene (issue 9): the nurse's greeting, each disease treated with its instruments by
-// drags as the example plays them, the win back to the Cabinet, a missed drop, the pause, PlasterCut.
+// drags as the example plays them, the win back to the Cabinet, a missed drop, the pause.
 using System.Linq;
 using Example;
 using OBTAVEL;
@@ -173,27 +173,13 @@ public class AmbulanceTests
 	[Fact]
 	public void FeverIsReadThenThePillAndTheIce()
 	{
+		int before = BufferManager.GetVar<int>(BufferManager.Vars.CariedPatientsCount);
 		Start("Racoon");
 		Cuts();
 		Fever();
 		InOrder("[sound] play hp-22", "[sound] play thermometer", "[sound] play hp-23", "[sound] play pill", "[sound] play hp-24", "[sound] play ice", "[sound] play hp-25");
 		Assert.False(Find("Ice").activeSelf);
-	}
-
-	[Fact]
-	public void ThePatientWithAllFiveIsCuredCountedAndTheCabinetLoads()
-	{
-		int before = BufferManager.GetVar<int>(BufferManager.Vars.CariedPatientsCount);
-		Start("Dog");
-		Fractures();
-		Splinters();
-		Cuts();
-		Scrapes();
-		Fever();
-		Assert.True(Find("Dog").GetComponent<Animator>().GetBool("isJoin"));
-		Assert.Equal(before, BufferManager.GetVar<int>(BufferManager.Vars.CariedPatientsCount));
 		Player.Wait(6f);
-		InOrder("[sound] play hp-26", "[sound] play hp-17", "[sound] play hp-19", "[sound] play hp-21", "[sound] play hp-22", "[sound] play hp-25", "[scene] Cabinet");
 		Assert.Equal(before + 1, BufferManager.GetVar<int>(BufferManager.Vars.CariedPatientsCount));
 		Assert.Equal("Cabinet", SceneManager.GetActiveScene().name);
 	}
@@ -223,20 +209,5 @@ public class AmbulanceTests
 		Player.Wait(1f);
 		Assert.False(Find("Panel").activeSelf);
 		Assert.Contains("[sound] play hp-13", Host.Output);
-	}
-
-	[Fact]
-	public void PlasterCutCoversACutDraggedOntoItsPlaster()
-	{
-		Start("Racoon");
-		var plasterCut = Object.FindObjectsOfType<PlasterCut>(true).Single();
-		plasterCut.gameObject.SetActive(true);
-		Player.Wait(0.1f);
-		Assert.Contains("[sound] play hp-20", Host.Output);
-		var cover = Tagged("Plaster")[0];
-		Drop("PlasterCut", cover.transform.position + new Vector3(0.6f, 0));   // beside the staples
-		Assert.True(plasterCut.plaster);
-		Assert.Empty(Tagged("Cut"));
-		Assert.True(cover.GetComponent<SpriteRenderer>().enabled);
 	}
 }

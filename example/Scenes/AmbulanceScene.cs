@@ -124,12 +124,6 @@ namespace Example.Scenes
 			var pill = Tool<Pill>("Pill", 6.3f, -0.8f);
 			var ice = Tool<Ice>("Ice", 6.3f, -2f);
 
-			// The plaster moved by mouse events alone (for a scene without the instrument flow): kept off.
-			var plasterCut = Tool<PlasterCut>("PlasterCut", 6.3f, -3.2f);
-			plasterCut.enabled = true;
-			plasterCut.GetComponent<Collider2D>().enabled = true;
-			plasterCut.gameObject.SetActive(false);
-
 			var ambulance = new GameObject("Ambulance");
 			ambulance.AddComponent<AnimPatient>();
 			var scene = ambulance.AddComponent<Ambulance>();
