@@ -44,6 +44,14 @@ public class MenuTests
 			Player.Click("HiddenButton");
 	}
 
+	// The interstitial's delay counted from now by the game's own timer (static, so an earlier test's
+	// ad would count), then waited out.
+	static void PassTheInterstitialDelay()
+	{
+		ManagerGoogle.ResetLastInterstitialTime();
+		Player.Wait(OBTAVELSettings.settings.ads_interstitial_delay + 0.1f);
+	}
+
 	[Fact]
 	public void TheMenuOpensWithMusicAndGreeting()
 	{
@@ -79,6 +87,21 @@ public class MenuTests
 		Player.Click("DoorCorridor");
 		Player.Wait(1.5f);
 		InOrder("[scene] Cabinet", "[sound] stop Kid lounge 1", "[scene] Corridor");
+	}
+
+	[Fact]
+	public void TheRoadDoorAfterTheDelayShowsAnInterstitialAndTheRoadLoadsWhenItCloses()
+	{
+		Start("Cabinet");
+		PassTheInterstitialDelay();
+		int at = Host.Output.Count;
+		Player.Click("DoorRoad");
+		Assert.Contains("[ads] interstitial shown", Since(at));
+		Assert.Equal("Cabinet", SceneManager.GetActiveScene().name);
+		Player.Wait(3f);
+		Assert.Equal(new[] { "[ads] interstitial shown", "[ads] interstitial closed", "[scene] Accident" },
+			Since(at).Where(l => l.StartsWith("[ads] interstitial") || l.StartsWith("[scene]")));
+		Assert.Equal("Accident", SceneManager.GetActiveScene().name);
 	}
 
 	[Fact]
@@ -165,8 +188,7 @@ public class MenuTests
 		Assert.Null(Find("HiddenInfo"));
 		TapHidden(8);
 		Assert.True(Shown("HiddenInfo"));
-		while (!ManagerGoogle.IsInterDelayPassed())
-			Player.Wait(1f);
+		PassTheInterstitialDelay();
 		int at = Host.Output.Count;
 		Player.Click("Show Interstitial");
 		Player.Wait(6f);
