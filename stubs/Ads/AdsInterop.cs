@@ -132,7 +132,7 @@ namespace OBTAVEL.ADS
 			return true;
 		}
 
-		/// <summary>Host side (tests, example): the player closes the ad on screen before its end; a rewarded video is then not completed.</summary>
+		/// <summary>Host side (tests): the player closes the ad on screen before its end; a rewarded video is then not completed.</summary>
 		public static void CloseShownAd()
 		{
 			if (timer != null && showing != null) timer.StopCoroutine(showing);
