@@ -6,8 +6,6 @@ namespace DG.Tweening
 {
 	public enum Ease { Linear, InSine, OutSine, OutQuad, InCubic, OutCubic, OutExpo, OutBack }
 
-	public enum LoopType { Restart, Yoyo }
-
 	public enum PathType { Linear, CatmullRom }
 
 	public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }

@@ -1,6 +1,6 @@
 // Stands in for DOTween (DG.Tweening): Sequence, a tween that plays other tweens and callbacks at
-// their places on its own timeline (Append after the end, Join beside the last added, Insert at
-// a time).
+// their places on its own timeline (Join beside the last added, Insert at a time, AppendCallback
+// after the end).
 using System;
 using System.Collections.Generic;
 
@@ -20,8 +20,6 @@ namespace DG.Tweening
 		float applied = -1f;
 
 		internal Sequence() { ease = Ease.Linear; }
-
-		public Sequence Append(Tween t) { return Insert(duration, t); }
 
 		public Sequence Join(Tween t) { return Insert(lastAt, t); }
 

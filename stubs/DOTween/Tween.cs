@@ -12,7 +12,6 @@ namespace DG.Tweening
 		internal float duration;
 		internal float delay;
 		internal int loops = 1;
-		internal LoopType loopType;
 		internal Ease ease = Ease.OutQuad;
 		internal bool isIndependentUpdate;
 		internal TweenCallback onComplete;
@@ -54,7 +53,7 @@ namespace DG.Tweening
 				loop = at;
 				OnLoopStart();
 			}
-			Apply(loopType == LoopType.Yoyo && at % 2 == 1 ? duration - pos : pos);
+			Apply(pos);
 			return done;
 		}
 

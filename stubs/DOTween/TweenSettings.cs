@@ -9,12 +9,7 @@ namespace DG.Tweening
 
 		public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
 
-		public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
-		{
-			t.loops = loops;
-			t.loopType = loopType;
-			return t;
-		}
+		public static T SetLoops<T>(this T t, int loops) where T : Tween { t.loops = loops; return t; }
 
 		public static T SetUpdate<T>(this T t, bool isIndependentUpdate) where T : Tween
 		{

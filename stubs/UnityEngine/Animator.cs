@@ -67,7 +67,6 @@ namespace UnityEngine
 
 	public class StateMachineBehaviour : ScriptableObject
 	{
-		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 		public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
 	}
 
@@ -123,7 +122,7 @@ namespace UnityEngine
 		{
 			if (playNext != null && Data.Find(playNext) is AnimatorController.State s) Enter(s);
 			playNext = null;
-			if (entering) { entering = false; Behaviours(true); }
+			entering = false;
 			if (state == null) return;
 			float before = stateTime;
 			stateTime += dt;
@@ -147,19 +146,18 @@ namespace UnityEngine
 
 		void Enter(AnimatorController.State next)
 		{
-			if (state != null && !entering) Behaviours(false);
+			if (state != null && !entering) Exit();
 			state = next;
 			stateTime = 0;
 			entering = false;
-			Behaviours(true);
 		}
 
-		void Behaviours(bool enter)
+		void Exit()
 		{
 			AnimatorStateInfo info = GetCurrentAnimatorStateInfo(0);
 			foreach (StateMachineBehaviour b in state.behaviours.ToArray())
 			{
-				try { if (enter) b.OnStateEnter(this, info, 0); else b.OnStateExit(this, info, 0); }
+				try { b.OnStateExit(this, info, 0); }
 				catch (Exception e) { Engine.Report(e); }
 			}
 		}

@@ -48,8 +48,7 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type need in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (need != null && GetComponent(need) == null) AddComponent(need);
+				if (GetComponent(rc.m_Type0) == null) AddComponent(rc.m_Type0);
 			if (type == typeof(RectTransform) && !(tf is RectTransform)) return ReplaceTransform();
 			if (typeof(Transform).IsAssignableFrom(type)) return GetComponent(type);
 			var c = (Component)Activator.CreateInstance(type, true);

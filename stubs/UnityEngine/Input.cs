@@ -59,5 +59,5 @@ namespace UnityEngine
 		internal static void EndFrame() => wasHeld = held;
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, Menu = 319 }
+	public enum KeyCode { Escape = 27 }
 }

@@ -9,10 +9,7 @@ namespace UnityEngine.UI
 {
 	public class Selectable : UIBehaviour
 	{
-		public bool interactable = true;
 		public Graphic targetGraphic;
-
-		public virtual bool IsInteractable() { return interactable; }
 	}
 
 	public class Button : Selectable, IPointerClickHandler
@@ -24,7 +21,7 @@ namespace UnityEngine.UI
 
 		public virtual void OnPointerClick(PointerEventData eventData)
 		{
-			if (!IsActive() || !IsInteractable())
+			if (!IsActive())
 				return;
 			onClick.Invoke();
 		}
@@ -63,7 +60,7 @@ namespace UnityEngine.UI
 			if (m_Group != null && m_Group.IsActive() && IsActive())
 			{
 				// A group that may not be left empty keeps this toggle on.
-				if (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff))
+				if (m_IsOn || !m_Group.AnyTogglesOn())
 				{
 					m_IsOn = true;
 					m_Group.NotifyToggleOn(this);
@@ -92,7 +89,7 @@ namespace UnityEngine.UI
 
 		public virtual void OnPointerClick(PointerEventData eventData)
 		{
-			if (!IsActive() || !IsInteractable())
+			if (!IsActive())
 				return;
 			isOn = !isOn;
 		}

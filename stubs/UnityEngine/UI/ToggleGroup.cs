@@ -1,5 +1,5 @@
-// Stands in for Unity's UI ToggleGroup (UnityEngine.UI): of its registered toggles at most one
-// is on; unless allowSwitchOff, one always is (the first, when none is on at Start).
+// Stands in for Unity's UI ToggleGroup (UnityEngine.UI): of its registered toggles one is on (the
+// first, when none is on at Start).
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
@@ -7,13 +7,11 @@ namespace UnityEngine.UI
 {
 	public class ToggleGroup : UIBehaviour
 	{
-		public bool allowSwitchOff = false;
-
 		readonly List<Toggle> toggles = new List<Toggle>();
 
 		protected virtual void Start()
 		{
-			if (!allowSwitchOff && !AnyTogglesOn() && toggles.Count != 0)
+			if (!AnyTogglesOn() && toggles.Count != 0)
 				toggles[0].isOn = true;
 		}
 
