@@ -65,7 +65,8 @@ public class CarController : MonoBehaviour
     {
         if(Input.GetMouseButtonUp(0))
         {
-            if (Pump.isActive == false)
+            // A tap on a HUD button, while paused or while the buttons are locked is no lane change.
+            if (Pump.isActive == false && ButtonController.isButtonActive && !ButtonController.isButtonEnter && !PauseManager.IsPaused())
             {
                 // Taps above the center point move up and taps below move down; a tap exactly at
                 // its height does nothing.

@@ -235,7 +235,7 @@ public class Corridor : MonoBehaviour
         {
             // Health is indexed by remaining count minus one, so with 5 lives the first hit
             // shrinks Health[4]; the array needs at least the starting count of entries.
-            if (MaxObstaclesToLoose >= 0)
+            if (MaxObstaclesToLoose > 0)
             {
                 int index = MaxObstaclesToLoose - 1;
                 Health[index].GetComponent<RectTransform>().DOScale(1.12f, 0.5f).OnComplete(() => {

@@ -77,7 +77,7 @@ public class Lift : MonoBehaviour
         
         AudioController.PlaySound("Pick");
         
-        DoorIndicator.GetComponent<SpriteRenderer>().color = new Color(0, 128, 0, 112);
+        DoorIndicator.GetComponent<SpriteRenderer>().color = new Color32(0, 128, 0, 112);
         DoorIndicator.localPosition = new Vector3(-4.079f, -1.081f, -0.01f);
 
         // The ride lasts 1+1+1+1+0.5+2 = 6.5 seconds before the doors open.

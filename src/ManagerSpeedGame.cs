@@ -19,15 +19,15 @@ public class ManagerSpeedGame : MonoBehaviour {
 
     private void Update()
     {
-        // Each scroll notch moves speed by speedValue; nothing clamps it, so speed can drop to
-        // zero or below and Time.timeScale is set from it.
+        // Each scroll notch moves speed by speedValue; it stops at zero, as Time.timeScale takes no
+        // negative value.
         if (Input.GetAxis("Mouse ScrollWheel") > 0f) // forward
         {
             speed += speedValue;
         }
         else if (Input.GetAxis("Mouse ScrollWheel") < 0f) // back
         {
-            speed -= speedValue;
+            speed = Mathf.Max(0f, speed - speedValue);
         }
         else if (Input.GetMouseButtonDown(2)) // central button
         {

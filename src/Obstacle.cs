@@ -139,7 +139,7 @@ public class Obstacle : MonoBehaviour
             transform.DOKill();
         }
 
-        if (!Corridor.Instance.IsRelativeSpeed)
+        if (Corridor.Instance.IsRelativeSpeed)
         {
             SetRelativeSpeed();
         }

@@ -142,6 +142,11 @@ public class Pincers : MonoBehaviour, IInstrument
                 timerCount = 0f;
             }
         }
+        else
+        {
+            anim.SetBool("isPlay", false);
+            timerCount = 0f;
+        }
     }
 
     float PingPong(float t, float minLength, float maxLength)

@@ -49,8 +49,9 @@ public class ReceptionController : MonoBehaviour
 	{
 		yield return new WaitForSeconds (1f);
 		animLift.Play ("Open");
-		// Waits for the length of whatever state is current, which may still be the old state in
-		// the frame Play was called.
+		// Play takes effect on the animator's next update, so the Open state's length is read a
+		// frame later.
+		yield return null;
 		yield return new WaitForSeconds (animLift.GetCurrentAnimatorStateInfo(0).length);
 		peppa.GetComponent<Animator> ().Play ("Walk");
 		AudioController.PlaySound ("Shagi 1");

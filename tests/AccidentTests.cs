@@ -121,9 +121,11 @@ public class AccidentTests
 		Assert.True(CarController.isCrash);
 		TapPump(1);
 		Assert.False(CarController.isCrash);
+		Player.Tap(0, 3); // the buttons are still locked: no lane change
 		Player.Wait(4f);
 		Assert.True(Car.position.x > x + 6, Car.position.x + " from " + x);
 		Assert.Equal(0.8f, Car.position.y, 2);
+		Assert.Equal(0.8f, CarController.posY, 2);
 		Assert.True(Near(new Vector2(-60f, -60f), Rect("BtnPause").anchoredPosition));
 	}
 
@@ -211,6 +213,7 @@ public class AccidentTests
 		Player.Wait(2f);
 		Player.Click("BtnPause");
 		float x = Car.position.x, dial = Timer.timer;
+		Player.Tap(0, 3); // no lane change while paused
 		Player.Wait(2f);
 		Assert.Equal(x, Car.position.x);
 		Assert.Equal(dial, Timer.timer);
@@ -218,6 +221,7 @@ public class AccidentTests
 		Player.Click("BtnResume");
 		Player.Wait(1f);
 		Assert.True(Car.position.x > x + 5 && Timer.timer < dial - 0.9f);
+		Assert.Equal(0.8f, Car.position.y, 2);
 		Player.Click("BtnPause");
 		Host.Output.Clear();
 		Player.Click("BtnRestart");

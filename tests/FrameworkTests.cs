@@ -31,7 +31,7 @@ public class FrameworkTests
     {
         public static List<int> tried = new List<int>();
         readonly int order;
-        readonly bool empty;
+        public bool empty;
         readonly OfferReply reply;
 
         public TestOffer(int priority, OfferReply reply, bool empty = false)
@@ -53,12 +53,13 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void OffersAreTriedByPriorityAndAnEmptyOneIsDropped()
+    public void OffersAreTriedByPriorityAndAnEmptyOneIsSkippedUntilItIsNot()
     {
         Start();
         TestOffer.tried.Clear();
+        var hidden = new TestOffer(3000, OfferReply.ShownNoAds, true);
         OffersManager.AddOffer(new TestOffer(1000, OfferReply.Skipped));
-        OffersManager.AddOffer(new TestOffer(3000, OfferReply.ShownNoAds, true));
+        OffersManager.AddOffer(hidden);
         OffersManager.AddOffer(new TestOffer(500, OfferReply.ShownNoAds));
         OffersManager.AddOffer(new TestOffer(2000, OfferReply.Skipped));
         OffersManager.AddOffer(new TestOffer(100, OfferReply.Skipped));
@@ -69,6 +70,12 @@ public class FrameworkTests
             Assert.Equal(OfferReply.ShownNoAds, reply);
             Assert.Equal(new[] { 2000, 1000, 500 }, TestOffer.tried);
             Assert.Equal(Scenes.Cabinet, OffersManager.suspendedScene);
+
+            // Hidden only for a while: shown once it is no longer empty.
+            hidden.empty = false;
+            TestOffer.tried.Clear();
+            OffersManager.ShowOffers(Scenes.MainMenu, Scenes.Cabinet);
+            Assert.Equal(new[] { 3000 }, TestOffer.tried);
         }
         finally
         {
@@ -162,6 +169,10 @@ public class FrameworkTests
         Assert.Equal("Выход, да", csv["exit"]);
         Assert.Equal("####", json["exit"]);
         Assert.False(LocalizationText.TryParse("Keys,English\nplay,Play\n", TextFormat.Obsolete, out csv, "French"));
+        Assert.False(LocalizationText.TryParse("Keys,English\n", TextFormat.Obsolete, out csv, "English"));
+        Assert.True(LocalizationText.TryParse("Keys,English,French\nplay,Play,Jouer\nexit,Exit\n", TextFormat.Obsolete, out csv, "French"));
+        Assert.Equal("Jouer", csv["play"]);
+        Assert.Equal("####", csv["exit"]);
 
         // The loader names the table after its language: LanguageText/Text + Spanish.
         LocalizationText loaded = null;

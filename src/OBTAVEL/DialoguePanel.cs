@@ -53,6 +53,8 @@ namespace OBTAVEL
 
 		protected virtual void AnimatePanel(bool show, bool use_tween)
 		{
+			// A hide tween still running must not deactivate the panel shown now.
+			pannel.DOKill();
 			if (use_tween)
 			{
 				// Objects are activated before the show tween and deactivated only after the hide

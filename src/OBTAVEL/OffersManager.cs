@@ -137,11 +137,10 @@ namespace OBTAVEL
 
 				for (int i = offers.Count - 1; i >= 0; i--)
 				{
-					// Empty offers are removed permanently, not just skipped; they will not be
-					// tried on later transitions.
+					// Empty offers are skipped, not removed: one may be hidden only for now and is
+					// tried again on later transitions.
 					if(offers[i].IsEmpty())
 					{
-						offers.RemoveAt(i);
 						continue;
 					} 
 					OfferReply reply = offers[i].TryShow(current_scene, target_scene);

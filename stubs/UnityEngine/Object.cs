@@ -1,5 +1,5 @@
 // Stands in for Unity's engine: UnityEngine.Object, the base of everything the engine owns
-// (== null once destroyed, Destroy at the end of the frame, Instantiate as a deep clone).
+// (== null once destroyed, Destroy at the end of the frame, DestroyImmediate at once, Instantiate as a deep clone).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,6 +24,7 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) => !Dead(o);
 
 		public static void Destroy(Object obj, float t = 0) => Engine.Destroy(obj, t);
+		public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target is Component c ? c.gameObject : target as GameObject;

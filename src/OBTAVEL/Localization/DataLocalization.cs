@@ -45,7 +45,7 @@ namespace OBTAVEL.Localization
         }
 
         /// <summary>
-        /// Returns false only for an unhandled format or when the CSV header lacks lang_key; json
+        /// Returns false only for an unhandled format, a CSV with no rows or one lacking lang_key; json
         /// and xml always report true, even if deserialization yields null.
         /// </summary>
         public static bool TryParse(string content, TextFormat format, out LocalizationText result, string lang_key = "")
@@ -72,16 +72,17 @@ namespace OBTAVEL.Localization
                     List<Dictionary<string, object>> raw_data = CSVReader.Read(content);
                     var output = new LocalTextData[raw_data.Count];
 
-                    // Only the first row is checked for the language column; an empty CSV makes
-                    // raw_data[0] throw here.
-                    if (raw_data[0].ContainsKey(lang_key) == true)
+                    // Only the first row is checked for the language column; an empty CSV has no
+                    // row and fails.
+                    if (raw_data.Count > 0 && raw_data[0].ContainsKey(lang_key) == true)
                     {
                         for (int i = 0; i < raw_data.Count; i++)
                         {
                             output[i] = new LocalTextData()
                             {
                                 key = raw_data[i]["Keys"].ToString().Trim(),
-                                text = raw_data[i][lang_key].ToString().Trim()
+                                // A short row without the language's cell gets the missing-text marker.
+                                text = raw_data[i].TryGetValue(lang_key, out object cell) ? cell.ToString().Trim() : empty
                             };
                         }
 

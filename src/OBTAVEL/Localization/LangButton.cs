@@ -32,7 +32,7 @@ namespace OBTAVEL.Localization
                 // Walks backwards so removing children does not shift the indices still to visit.
                 for (int i = toggles_parrent.childCount-1; i >= 0; i--)
                 {
-                    Destroy(toggles_parrent.GetChild(i).gameObject);
+                    DestroyImmediate(toggles_parrent.GetChild(i).gameObject);
                 }
 
                 var tg = toggles_parrent.GetComponent<ToggleGroup>();
