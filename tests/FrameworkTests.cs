@@ -170,7 +170,7 @@ public class FrameworkTests
         Assert.Equal("####", json["exit"]);
         Assert.False(LocalizationText.TryParse("Keys,English\nplay,Play\n", TextFormat.Obsolete, out csv, "French"));
         Assert.False(LocalizationText.TryParse("Keys,English\n", TextFormat.Obsolete, out csv, "English"));
-        Assert.True(LocalizationText.TryParse("Keys,English,French\nplay,Play,Jouer\nexit,Exit\n", TextFormat.Obsolete, out csv, "French"));
+        Assert.True(LocalizationText.TryParse("Keys,English,French\nexit,Exit\nplay,Play,Jouer\n", TextFormat.Obsolete, out csv, "French"));
         Assert.Equal("Jouer", csv["play"]);
         Assert.Equal("####", csv["exit"]);
 

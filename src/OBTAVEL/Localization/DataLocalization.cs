@@ -72,9 +72,9 @@ namespace OBTAVEL.Localization
                     List<Dictionary<string, object>> raw_data = CSVReader.Read(content);
                     var output = new LocalTextData[raw_data.Count];
 
-                    // Only the first row is checked for the language column; an empty CSV has no
-                    // row and fails.
-                    if (raw_data.Count > 0 && raw_data[0].ContainsKey(lang_key) == true)
+                    // The language column must be in some row (a short row may lack it); an empty CSV
+                    // has none and fails.
+                    if (raw_data.Exists(row => row.ContainsKey(lang_key)) == true)
                     {
                         for (int i = 0; i < raw_data.Count; i++)
                         {
