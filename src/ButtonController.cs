@@ -65,8 +65,8 @@ public class ButtonController : MonoBehaviour, IPointerEnterHandler, IPointerExi
     public void BtnUpMove()
     {
         // Lanes are 0, 0.8 and 1.6; the check keeps posY from going above the top lane, for
-        // example 0.8 + 0.8 = 1.6 is the highest value reached.
-        if(Pump.isActive == false && isButtonActive && CarController.posY <= 0.8f)
+        // example 0.8 + 0.8 = 1.6 is the highest value reached. A press while paused is no lane change.
+        if(Pump.isActive == false && isButtonActive && !PauseManager.IsPaused() && CarController.posY <= 0.8f)
         {
             CarController.isUpMove = true;
             CarController.posY += 0.8f;
@@ -76,7 +76,7 @@ public class ButtonController : MonoBehaviour, IPointerEnterHandler, IPointerExi
     public void BtnDownMove()
     {
         // Mirror of BtnUpMove: from 0 the car can still step down to -0.8.
-        if (Pump.isActive == false && isButtonActive && CarController.posY >= 0)
+        if (Pump.isActive == false && isButtonActive && !PauseManager.IsPaused() && CarController.posY >= 0)
         {
             CarController.isDownMove = true;
             CarController.posY -= 0.8f;

@@ -214,6 +214,7 @@ public class AccidentTests
 		Player.Click("BtnPause");
 		float x = Car.position.x, dial = Timer.timer;
 		Player.Tap(0, 3); // no lane change while paused
+		Player.Click("BtnUp");
 		Player.Wait(2f);
 		Assert.Equal(x, Car.position.x);
 		Assert.Equal(dial, Timer.timer);
