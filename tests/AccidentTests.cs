@@ -1,4 +1,4 @@
-// The Accident scene (issue 11): the ambulance drive — lanes, road items, the flat tyre and the pump,
+// The Accident scene: the ambulance drive — lanes, road items, the flat tyre and the pump,
 // bonuses, the dial, win and lose, the pause menu and the brake, the rate-me offer after the third game,
 // played as the example plays them.
 using System.Linq;

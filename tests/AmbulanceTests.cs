@@ -1,4 +1,4 @@
-// The Ambulance scene (issue 9): the nurse's greeting, each disease treated with its instruments by
+// The Ambulance scene: the nurse's greeting, each disease treated with its instruments by
 // drags as the example plays them, the win back to the Cabinet, a missed drop, the pause.
 using System.Linq;
 using Example;

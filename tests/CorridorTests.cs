@@ -1,4 +1,4 @@
-// The Corridor scene (issue 10): the walk to the lift, lanes, props and patients, win and lose, the
+// The Corridor scene: the walk to the lift, lanes, props and patients, win and lose, the
 // pause menu and the purchase panel, played as the example plays them.
 using System.Linq;
 using Example;

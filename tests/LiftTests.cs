@@ -1,4 +1,4 @@
-// The Lift and Reception scenes (issue 8): the ride and the walk to the Reception, then choosing a
+// The Lift and Reception scenes: the ride and the walk to the Reception, then choosing a
 // patient there, played as the example plays them.
 using System.Linq;
 using Example;

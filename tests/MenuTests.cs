@@ -1,4 +1,4 @@
-// The main menu and the Cabinet (issue 7): each job played as the example plays it.
+// The main menu and the Cabinet: each job played as the example plays it.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,5 +1,5 @@
 // The game's ad facade (ManagerGoogle) and notification API (NativeNotifications) over the outside
-// services' stand-ins (issue 4): what the player sees is what the stand-ins print ("[ads] ...").
+// services' stand-ins: what the player sees is what the stand-ins print ("[ads] ...").
 using System;
 using System.IO;
 using OBTAVEL;
