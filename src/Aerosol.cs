@@ -24,7 +24,7 @@ public class Aerosol : MonoBehaviour,IInstrument
     Splinters _splinters;
     Collider2D _collider;
     MouseDrag _touchController;
-    bool isAerosol = true;
+    bool isFirstContact = true;
     bool isPlaySound = true;
     float speedAlpha = 0.2f;
 
@@ -125,12 +125,12 @@ public class Aerosol : MonoBehaviour,IInstrument
                             particle.Play();
                             isPlayParticle = true;
                         }
-                        // isAerosol is never reset, so FillPain runs only once for the whole
+                        // isFirstContact is never reset, so FillPain runs only once for the whole
                         // treatment.
-                        if(isAerosol)
+                        if(isFirstContact)
                         {
                             _patientAnimController.FillPain();
-                            isAerosol = false;
+                            isFirstContact = false;
                         }
                         // The bar shows the fade progress, e.g. alpha 0.75 gives fill 0.25. At
                         // speedAlpha 0.2 a full fade takes about 5 seconds of contact.

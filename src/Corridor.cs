@@ -89,7 +89,7 @@ public class Corridor : MonoBehaviour
 
     private ObsType prevObs;
 
-    private Vector3 test;
+    private Vector3 headIndicatorStart;
 
     private void OnEnable()
     {
@@ -122,7 +122,7 @@ public class Corridor : MonoBehaviour
         #region init lists
 
         // Start position of the head indicator, used as the left end of its lerp toward Finish.
-        test = HeadIndicator.position;
+        headIndicatorStart = HeadIndicator.position;
 
         meetingContainer = new List<Obstacle>();
         obstaclesActive = new List<Transform>();
@@ -177,7 +177,7 @@ public class Corridor : MonoBehaviour
                 Peppa.Walk(ref traveledDistance);
                 // Bar empties as distance grows: at 4 of 10 units the fill is 0.6.
                 ProgressBar.fillAmount = 1 - traveledDistance / DistanceToComplete;
-                HeadIndicator.position = new Vector3(Mathf.Lerp(test.x, Finish.position.x, traveledDistance / DistanceToComplete), HeadIndicator.position.y, HeadIndicator.position.z);
+                HeadIndicator.position = new Vector3(Mathf.Lerp(headIndicatorStart.x, Finish.position.x, traveledDistance / DistanceToComplete), HeadIndicator.position.y, HeadIndicator.position.z);
             }
 
             WinChecking();
@@ -187,7 +187,7 @@ public class Corridor : MonoBehaviour
         {
             Peppa.Walk(ref traveledDistance);
             ProgressBar.fillAmount = 1 - traveledDistance / DistanceToComplete;
-            HeadIndicator.position = new Vector3(Mathf.Lerp(test.x, Finish.position.x, traveledDistance / DistanceToComplete), HeadIndicator.position.y, HeadIndicator.position.z);
+            HeadIndicator.position = new Vector3(Mathf.Lerp(headIndicatorStart.x, Finish.position.x, traveledDistance / DistanceToComplete), HeadIndicator.position.y, HeadIndicator.position.z);
         }
     }
 

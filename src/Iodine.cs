@@ -31,7 +31,7 @@ public class Iodine : MonoBehaviour, IInstrument
     private AnimPatient _patientAnimController;
 
     private float speedAlpha = 0.2f;
-    private bool isIodline = true;
+    private bool isFirstContact = true;
     private bool isPlaySound = true;
 
     
@@ -131,12 +131,12 @@ public class Iodine : MonoBehaviour, IInstrument
                     animIodline.SetBool("isPlay", true);
                     pos = hit.transform.position;
                     _touchController.isStay = true;
-                    // isIodline is never set back to true here, so the pain animation plays only
+                    // isFirstContact is never set back to true here, so the pain animation plays only
                     // on the first spot touched.
-                    if (isIodline)
+                    if (isFirstContact)
                     {
                         _patientAnimController.FillPain();
-                        isIodline = false;
+                        isFirstContact = false;
                     }
 
                     // Fill is alpha × 1.7, so it is about full (0.6 × 1.7 = 1.02) just as the spot

@@ -10,7 +10,7 @@ public class ItemsCreator : MonoBehaviour
     public List<GameObject> listItems;
     private List<float> waypointY = new List<float>();
     private float[] waypointX = {-6, -4, -2, 0, 2, 4, 6};
-    private int randomDigit;
+    private int randomIndex;
 
     private int amoundItemsInRoad = 4;
 
@@ -46,19 +46,19 @@ public class ItemsCreator : MonoBehaviour
         {
             // The same pooled item can be drawn more than once, and each later draw just moves it
             // again.
-            randomDigit = Random.Range(0, listItems.Count);
-            listItems[randomDigit].SetActive(true);
+            randomIndex = Random.Range(0, listItems.Count);
+            listItems[randomIndex].SetActive(true);
             int randomHeight = Random.Range(0, waypointY.Count);
-            listItems[randomDigit].transform.position =
+            listItems[randomIndex].transform.position =
                 new Vector3(transform.position.x + waypointX[Random.Range(0, waypointX.Length)], waypointY[randomHeight],
                     0);
 
             // Each height is used once per Create. The four heights are used up by four items, so
             // the list must be refilled before another Create.
             waypointY.RemoveAt(randomHeight);
-            if (listItems[randomDigit].GetComponent<PolygonCollider2D>().isActiveAndEnabled == false)
+            if (listItems[randomIndex].GetComponent<PolygonCollider2D>().isActiveAndEnabled == false)
             {
-                listItems[randomDigit].GetComponent<PolygonCollider2D>().enabled = true;
+                listItems[randomIndex].GetComponent<PolygonCollider2D>().enabled = true;
             }
         }
     }

@@ -42,10 +42,10 @@ public class Lift : MonoBehaviour
         Shadow.enabled = false;
         Peppa.GetComponent<PeppasControllerCorridor>().SetLineLayer(4);
         StartCoroutine(Lifting());
-        Startt();
+        ShakeCamera();
     }
 
-    void Startt()
+    void ShakeCamera()
     {
         // Vertical-only shake of 0.02 units for one second with zero randomness, so the camera
         // only bobs up and down.

@@ -4,7 +4,7 @@ using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
-/// Pooled lane obstacle. Each frame it slides left by speedTemp and goes back to the corridor at
+/// Pooled lane obstacle. Each frame it slides left by currentSpeed and goes back to the corridor at
 /// the left border. A Crutch-type obstacle stays still until StartToCrutch brings it out of a door.
 /// </summary>
 public class Obstacle : MonoBehaviour
@@ -15,7 +15,7 @@ public class Obstacle : MonoBehaviour
     private Transform tempExitPosition;
     private Transform startParent;
     private Rigidbody2D rigidBody;
-    private float speedTemp;
+    private float currentSpeed;
     private float tempLinePosition;
     private float leftBorder;
     private bool canMove;
@@ -91,9 +91,9 @@ public class Obstacle : MonoBehaviour
     {
         if (canMove)
         {
-            // speedTemp is subtracted, so a positive value moves left. With ScrollingSpeed 3 and
+            // currentSpeed is subtracted, so a positive value moves left. With ScrollingSpeed 3 and
             // speed 1.5, facing right gives 1.5 and facing left gives 4.5 units per second.
-            tempVector.Set(transform.position.x - speedTemp * Time.deltaTime, transform.position.y);
+            tempVector.Set(transform.position.x - currentSpeed * Time.deltaTime, transform.position.y);
             rigidBody.MovePosition(tempVector);
             if (transform.position.x <= leftBorder)
             {
@@ -107,12 +107,12 @@ public class Obstacle : MonoBehaviour
     {
         // Here a right-facing obstacle gets a negative value, so it moves right on screen whatever
         // the scrolling.
-        speedTemp = isFacingRight ? -speed : speed;
+        currentSpeed = isFacingRight ? -speed : speed;
     }
 
     public void SetRelativeSpeed()
     {
-        speedTemp = isFacingRight ? GameManager.ScrollingSpeed - speed : GameManager.ScrollingSpeed + speed;
+        currentSpeed = isFacingRight ? GameManager.ScrollingSpeed - speed : GameManager.ScrollingSpeed + speed;
     }
 
     public void ChooseSpeedAndDirection()
@@ -120,12 +120,12 @@ public class Obstacle : MonoBehaviour
         if (isFacingRight)
         {
             transform.rotation = Quaternion.identity;
-            speedTemp = GameManager.ScrollingSpeed - speed;
+            currentSpeed = GameManager.ScrollingSpeed - speed;
         }
         else
         {
             transform.rotation = Quaternion.Euler(0, 180, 0);
-            speedTemp = GameManager.ScrollingSpeed + speed;
+            currentSpeed = GameManager.ScrollingSpeed + speed;
         }
     }
 

@@ -13,7 +13,7 @@ public class Pincers : MonoBehaviour, IInstrument
 
     public GameObject pointHit;
     RaycastHit2D hit;
-    float time = 0.1f;
+    float holdTime = 0.1f;
     public Animator anim;
     float timerCount;
     public int countChips;
@@ -106,7 +106,7 @@ public class Pincers : MonoBehaviour, IInstrument
                 hit.transform.rotation = new Quaternion(0, 0, PingPong(Time.time * 1, -0.1f, .1f), 1);
                 // timerCount only grows while dragging over a chip, so a chip is pulled after
                 // roughly 0.1 s of drag frames over it.
-                if (timerCount <= time)
+                if (timerCount <= holdTime)
                 {
                     timerCount += Time.deltaTime;
                 }
@@ -149,9 +149,9 @@ public class Pincers : MonoBehaviour, IInstrument
         }
     }
 
-    float PingPong(float t, float minLength, float maxLength)
+    float PingPong(float t, float min, float max)
     {
         // Maps Unity's 0..length ping-pong onto the min..max range.
-        return Mathf.PingPong(t, maxLength - minLength) + minLength;
+        return Mathf.PingPong(t, max - min) + min;
     }
 }

@@ -19,7 +19,7 @@ public class ReceptionController : MonoBehaviour
 	{
 		PauseManager.SetPause (false);
 		AudioController.SetMusicVolume (0.5f);
-		StartCoroutine (IEnumeratorPeppa());
+		StartCoroutine (WalkPeppaOutOfLift());
 		PersonActive ();
 	}
 
@@ -45,7 +45,7 @@ public class ReceptionController : MonoBehaviour
 		}
 	}
 
-	IEnumerator IEnumeratorPeppa ()
+	IEnumerator WalkPeppaOutOfLift ()
 	{
 		yield return new WaitForSeconds (1f);
 		animLift.Play ("Open");

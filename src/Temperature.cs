@@ -18,8 +18,8 @@ public class Temperature : MonoBehaviour, IDisease
         head.color = new Color(1, 1, 1, PingPong(Time.time * 1f, 0.2f, 0.6f));
     }
 
-    float PingPong(float t, float minLength, float maxLength)
+    float PingPong(float t, float min, float max)
     {
-        return Mathf.PingPong(t, maxLength - minLength) + minLength;
+        return Mathf.PingPong(t, max - min) + min;
     }
 }

@@ -15,7 +15,7 @@ public class Thermometer : MonoBehaviour, IInstrument
     [SerializeField] private List<GameObject> _thermometerParts;
     RaycastHit2D hit;
     public Animator anim;
-    bool isTemperature;
+    bool isReadingStarted;
     public GameObject thermometerMouse;
     private Collider2D _collider;
     private MouseDrag _touchController;
@@ -84,19 +84,19 @@ public class Thermometer : MonoBehaviour, IInstrument
         if (hit.collider && hit.transform.tag == "Mouse")
         {
             AudioManagerAmbulance.isThermometer = true;
-            // The target collider goes off after the first hit. isTemperature also ensures the
+            // The target collider goes off after the first hit. isReadingStarted also ensures the
             // finish coroutine starts only once.
             hit.collider.enabled = false;
             CheckTemperature();
-            if (!isTemperature) 
+            if (!isReadingStarted) 
             {
-                StartCoroutine(StartSound());
-                isTemperature = true;
+                StartCoroutine(FinishReading());
+                isReadingStarted = true;
             }
         }
     }
 
-    IEnumerator StartSound()
+    IEnumerator FinishReading()
     {
         // Gives the reading animation 1.5 s to play before the instrument is hidden and marked
         // done.

@@ -9,13 +9,13 @@ public class UIController : MonoBehaviour
 	public GameObject Fader;
 	public static UIController Instance;
 	
-	private Vector3 SettingsPos;
+	private Vector3 pauseButtonStartPos;
 	private float animSpeed = 0.25f;
 
 	void Awake()
 	{
 		// The pause button's starting position is kept so BtnResume can put it back.
-		SettingsPos = PauseButton.GetComponent<RectTransform>().anchoredPosition;
+		pauseButtonStartPos = PauseButton.GetComponent<RectTransform>().anchoredPosition;
 		Instance = this;
 	}
 	void Start()
@@ -34,7 +34,7 @@ public class UIController : MonoBehaviour
 		ResumeButton.DOAnchorPos(new Vector2(100, 0), animSpeed).SetUpdate(true).SetEase(Ease.OutCubic);
 		MainMenuButton.DOAnchorPos(new Vector2(-100, 0), animSpeed).SetUpdate(true).SetEase(Ease.OutCubic);
 		// Moves the pause button to twice its original x on the opposite side.
-		PauseButton.DOAnchorPos(new Vector2(-(SettingsPos.x*2), SettingsPos.y), animSpeed).SetUpdate(true);
+		PauseButton.DOAnchorPos(new Vector2(-(pauseButtonStartPos.x*2), pauseButtonStartPos.y), animSpeed).SetUpdate(true);
 		AudioController.StopSound("Shagi 1");
 		IsPause = true;
 	}
@@ -47,7 +47,7 @@ public class UIController : MonoBehaviour
 		PauseManager.SetPause(false);
 		ResumeButton.DOAnchorPos(new Vector2(470, 0), animSpeed).SetUpdate(true);
 		MainMenuButton.DOAnchorPos(new Vector2(-470, 0), animSpeed).SetUpdate(true);
-		PauseButton.DOAnchorPos(SettingsPos, animSpeed).SetUpdate(true);
+		PauseButton.DOAnchorPos(pauseButtonStartPos, animSpeed).SetUpdate(true);
 		IsPause = false;
 	}
 
