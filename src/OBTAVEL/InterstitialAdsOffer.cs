@@ -42,10 +42,10 @@ namespace OBTAVEL {
 
         public bool IsSleplessScene(Scenes scene)
         {
-            Scenes[] ls = ScenesList();
-            for (int i = 0; i < ls.Length; i++)
+            Scenes[] scenes = ScenesList();
+            for (int i = 0; i < scenes.Length; i++)
             {
-                if(scene == ls[i])
+                if(scene == scenes[i])
                 {
                     return true;
                 }

@@ -59,10 +59,10 @@ namespace OBTAVEL.Localization
 
                 case TextFormat.xml:
 
-                    var x_s = new XmlSerializer(typeof(LocalizationText));
-                    using (var r = new StringReader(content))
+                    var serializer = new XmlSerializer(typeof(LocalizationText));
+                    using (var reader = new StringReader(content))
                     {
-                        result = x_s.Deserialize(r) as LocalizationText;
+                        result = serializer.Deserialize(reader) as LocalizationText;
                         return true;
                     }
 

@@ -39,15 +39,15 @@ namespace OBTAVEL.Localization
 
                 foreach (var lang in lang_icons)
                 {
-                    var s = Instantiate(toggle_prefab);
+                    var toggle_object = Instantiate(toggle_prefab);
 
-                    s.name = lang.Key.ToString();
+                    toggle_object.name = lang.Key.ToString();
                     // SetParent keeps world position by default, which changes local scale, so the
                     // scale is reset right after.
-                    s.transform.SetParent(toggles_parrent);
-                    s.transform.localScale = Vector3.one;
+                    toggle_object.transform.SetParent(toggles_parrent);
+                    toggle_object.transform.localScale = Vector3.one;
 
-                    var tgl = s.GetComponent<Toggle>();
+                    var tgl = toggle_object.GetComponent<Toggle>();
                     if (tgl != null)
                     {
                         var icon = tgl.targetGraphic as Image;
@@ -55,7 +55,7 @@ namespace OBTAVEL.Localization
                         {
                             icon.sprite = GetLangSprite(lang.Key);
                         }
-                        var lang_toggle = s.GetComponent<LangToggle>();
+                        var lang_toggle = toggle_object.GetComponent<LangToggle>();
                         if (lang_toggle != null)
                         {
                             lang_toggle.lang = lang.Key;

@@ -145,7 +145,7 @@ namespace OBTAVEL.Localization
             
         }
 
-        void tc()
+        void OnSlideComplete()
         {
             isMoving = false;
         }
