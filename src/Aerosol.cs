@@ -61,8 +61,7 @@ public class Aerosol : MonoBehaviour,IInstrument
         _hippyAmbulance = hippyAmbulance;
         // The disease must be a MonoBehaviour with a Splinters component on the same GameObject;
         // otherwise the cast gives null and GetComponent throws.
-        MonoBehaviour _disease = disease as MonoBehaviour;
-        _splinters = _disease.GetComponent<Splinters>();
+        _splinters = (disease as MonoBehaviour).GetComponent<Splinters>();
         sourceAudio = GetComponent<AudioSource>();
         _collider = GetComponent<Collider2D>();
         _touchController = GetComponent<MouseDrag>();

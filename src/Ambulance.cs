@@ -131,17 +131,17 @@ public class Ambulance : MonoBehaviour
     void InitAvaliableInstruments()
     {
         _avaliableInstruments = new List<IInstrument>();
-        _avaliableInstruments.Add(_scaner as IInstrument);
-        _avaliableInstruments.Add(_gips as IInstrument);
-        _avaliableInstruments.Add(_pincers as IInstrument);
-        _avaliableInstruments.Add(_aerosol as IInstrument);
-        _avaliableInstruments.Add(_stapler as IInstrument);
-        _avaliableInstruments.Add(_plaster as IInstrument);
-        _avaliableInstruments.Add(_iodine as IInstrument);
-        _avaliableInstruments.Add(_plasterIodine as IInstrument);
-        _avaliableInstruments.Add(_thermometer as IInstrument);
-        _avaliableInstruments.Add(_pill as IInstrument);
-        _avaliableInstruments.Add(_ice as IInstrument);
+        _avaliableInstruments.Add(_scaner);
+        _avaliableInstruments.Add(_gips);
+        _avaliableInstruments.Add(_pincers);
+        _avaliableInstruments.Add(_aerosol);
+        _avaliableInstruments.Add(_stapler);
+        _avaliableInstruments.Add(_plaster);
+        _avaliableInstruments.Add(_iodine);
+        _avaliableInstruments.Add(_plasterIodine);
+        _avaliableInstruments.Add(_thermometer);
+        _avaliableInstruments.Add(_pill);
+        _avaliableInstruments.Add(_ice);
     }
     // Подготовка инструментов а также определение необходимых для пациента
     void SetNeedInstruments()

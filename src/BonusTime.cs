@@ -25,7 +25,7 @@ public class BonusTime : MonoBehaviour
         for (int i = 0; i < amoundItemsInRoad; i++)
         {
             // Pooled copies start inactive so they appear only when Create places them.
-            GameObject gameObjectBonus = (GameObject)GameObject.Instantiate(timer);
+            GameObject gameObjectBonus = GameObject.Instantiate(timer);
             gameObjectBonus.transform.SetParent(gameObject.transform, false);
             gameObjectBonus.SetActive(false);
             listTimer.Add(gameObjectBonus);

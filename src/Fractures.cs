@@ -40,8 +40,7 @@ public class Fractures : MonoBehaviour, IDisease
     /// </summary>
     public Transform GetUnfoundFracture()
     {
-        var temp = _fractures.First(f => f.ShockWave.IsActive == false);
-        return temp.ShockWave.transform;
+        return _fractures.First(f => f.ShockWave.IsActive == false).ShockWave.transform;
     }
 
     public void ActivateGips()

@@ -58,8 +58,7 @@ public class Gips : MonoBehaviour, IInstrument
     {
         _patientAnimController = animPatient;
         _hippyAmbulance = hippyAmbulance;
-        var target = disease as MonoBehaviour;
-        _fractures = target.GetComponent<Fractures>();
+        _fractures = (disease as MonoBehaviour).GetComponent<Fractures>();
         _collider = GetComponent<Collider2D>();
         _touchController = GetComponent<MouseDrag>();
         _touchController.OnTouchDrag += OnDrag;

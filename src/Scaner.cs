@@ -65,8 +65,7 @@ public class Scaner : MonoBehaviour, IInstrument
 	{
 		_patientAnimController = animPatient;
 		_hippyAmbulance = hippyAmbulance;
-		MonoBehaviour monoDisease = (MonoBehaviour) disease;
-		_fractures = monoDisease.GetComponent<Fractures>();
+		_fractures = ((MonoBehaviour) disease).GetComponent<Fractures>();
 		_collider = GetComponent<Collider2D>();
 		_chromaticalCamFilter = _scanerCamera.GetComponent<CameraFilterPack_TV_Chromatical>();
 		_distoredCamFilter = _scanerCamera.GetComponent<CameraFilterPack_TV_Distorted>();

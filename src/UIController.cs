@@ -15,7 +15,7 @@ public class UIController : MonoBehaviour
 	void Awake()
 	{
 		// The pause button's starting position is kept so BtnResume can put it back.
-		pauseButtonStartPos = PauseButton.GetComponent<RectTransform>().anchoredPosition;
+		pauseButtonStartPos = PauseButton.anchoredPosition;
 		Instance = this;
 	}
 	void Start()

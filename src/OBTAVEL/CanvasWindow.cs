@@ -84,7 +84,7 @@ namespace OBTAVEL
 			GameObject obj = AddObject("Button", parent, out tran);
 
 			Image img = obj.AddComponent<Image>();
-			img.color = (Color)new Color32(165, 165, 165, 255);
+			img.color = new Color32(165, 165, 165, 255);
 
 			Button button = obj.AddComponent<Button>();
 			Text txt = AddText(tran, Vector2.zero, Vector2.one);
@@ -104,7 +104,7 @@ namespace OBTAVEL
 			public Text label;
 			public void OnChange(bool isOn)
 			{
-				background.color = (Color)(isOn ? new Color32(150, 220, 160, 255) : new Color32(165, 165, 165, 255));
+				background.color = isOn ? new Color32(150, 220, 160, 255) : new Color32(165, 165, 165, 255);
 				if(OnChangeEvent != null) OnChangeEvent(this, isOn);
 			}
 			public event Action<ChangeToggle, bool> OnChangeEvent;

@@ -104,9 +104,7 @@ namespace OBTAVEL {
                 }
             }
 
-            bool result = ManagerGoogle.ShowInterstitial(false, false);
-
-            if (result)
+            if (ManagerGoogle.ShowInterstitial(false, false))
             {
                 OnShowDialog(current_scene, target_scene);
                 // Reports ShowWithAds only when the ad call reported success.

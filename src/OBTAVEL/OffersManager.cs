@@ -118,7 +118,7 @@ namespace OBTAVEL
             {
                 if(offers[i] is T)
                 {
-                    return (T)(object)offers[i];
+                    return (T)offers[i];
                 }
             }
 
@@ -133,7 +133,7 @@ namespace OBTAVEL
         {
             if (offers.Count > 0) {
 
-				offers.Sort(new System.Comparison<ISceneOffer>(SortByPriority));
+				offers.Sort(SortByPriority);
 
 				for (int i = offers.Count - 1; i >= 0; i--)
 				{
