@@ -104,7 +104,7 @@ public static class ManagerGoogle
             }
         }
         // The pref must be read first, because InitialiseAds receives the enabled flag.
-        AdsInterop.InitialiseAds(IsAdmobEnabled(), true, false, false);
+        AdsInterop.InitialiseAds(IsAdmobEnabled(), children_tagged, for_families, non_personalized);
 
         // This re-applies the stored positions and sizes; both refresh methods skip AdsInterop
         // while ads are disabled.

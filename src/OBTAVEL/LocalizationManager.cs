@@ -86,7 +86,7 @@ namespace OBTAVEL {
                 
                 // A visible placeholder so a missing table shows on screen rather than as blank
                 // text.
-                return "####";
+                return Localization.LocalizationText.empty;
             }
 
             return localization_text[key];
